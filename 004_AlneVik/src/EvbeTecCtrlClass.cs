@@ -361,6 +361,27 @@ namespace AlneVik
     
         [MethodImpl(MethodImplOptions.InternalCall), DispId(105)]
         public virtual extern bool HaveLicense([In, MarshalAs(UnmanagedType.BStr)] string bstrContentId);
+    
+        [DispId(106)]
+        public virtual extern bool SilentMode { [MethodImpl(MethodImplOptions.InternalCall), DispId(106)] [param: In] set; }
+    
+        public virtual extern event _IEvbeTecCtrlEvents_ContentUpdateEventHandler ContentUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_MetadataUpdateEventHandler MetadataUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_CallbackExecuteEventHandler CallbackExecute;
+        public virtual extern event _IEvbeTecCtrlEvents_OnWatchEventHandler OnWatch;
+        public virtual extern event _IEvbeTecCtrlEvents_BurnUpdateEventHandler BurnUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_SilentMessageEventHandler SilentMessage;
+        public virtual extern event _IEvbeTecCtrlEvents_BurnMessageEventHandler BurnMessage;
+        public virtual extern event _IEvbeTecCtrlEvents_RefreshQueueEventHandler RefreshQueue;
+        public virtual extern event _IEvbeTecCtrlEvents_DownloadUpdateEventHandler DownloadUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_MessageUpdateEventHandler MessageUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_ListUpdateEventHandler ListUpdate;
+        public virtual extern event _IEvbeTecCtrlEvents_SynchDeviceProgressEventHandler SynchDeviceProgress;
+        public virtual extern event _IEvbeTecCtrlEvents_DeviceStatusEventHandler DeviceStatus;
+        public virtual extern event _IEvbeTecCtrlEvents_SynchErrorEventHandler SynchError;
+        public virtual extern event _IEvbeTecCtrlEvents_ImportContentEventHandler ImportContent;
+        public virtual extern event _IEvbeTecCtrlEvents_RevokeMachineEventHandler RevokeMachine;
+        public virtual extern event _IEvbeTecCtrlEvents_VenueNotificationEventHandler VenueNotification;
     }
 }
 #pragma warning restore 1591

@@ -56,5 +56,12 @@ namespace AlneVik
 		 [DispId(13)]
 		 public virtual extern int AuthorizeMachine();
 
+		 [DispId(14)]
+		 public virtual extern string allSettings { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+
+		 public virtual extern event _IEvbeTecSettingsEvents_ReturnBrowseEventHandler ReturnBrowse;
+		 public virtual extern event _IEvbeTecSettingsEvents_DeletedCacheEventHandler DeletedCache;
+		 public virtual extern event _IEvbeTecSettingsEvents_RevokeResultEventHandler RevokeResult;
+
 	}
 }

@@ -313,5 +313,8 @@ namespace AlneVik
 
 		[DispId(105)]
 		bool HaveLicense([In, MarshalAs(UnmanagedType.BStr)]  string bstrContentId);
+
+		[DispId(106)]
+		bool SilentMode { [param: In] set; }
 	}
 }

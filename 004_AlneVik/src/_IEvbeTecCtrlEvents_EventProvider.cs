@@ -1467,11 +1467,11 @@ namespace AlneVik
         }
 
         /// <summary>
-        /// Dispose runs the cleanup in Finalize now instead of waiting for the garbage collector.
+        /// Dispose runs the finalizer's cleanup now instead of waiting for the garbage collector.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.ReleaseSinks();
             // Suppressing finalization after the explicit call keeps the garbage collector from
             // running the same cleanup a second time.
             System.GC.SuppressFinalize(this);

@@ -209,9 +209,9 @@ namespace AlneVik
         
         public void Dispose()
         {
-            // This runs the cleanup in Finalize now, then stops the finalizer from running it
+            // This runs the finalizer's cleanup now, then stops the finalizer from running it
             // again later.
-            this.Finalize();
+            this.ReleaseSinks();
             GC.SuppressFinalize(this);
         }
     }
