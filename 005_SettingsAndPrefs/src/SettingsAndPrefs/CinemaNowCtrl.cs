@@ -15,12 +15,39 @@ namespace SettingsAndPrefs
     /// </summary>
     public class CinemaNowCtrl
     {
-        private static AlneVik.CinemaNowCtrlClass _CinemaNowCtrl;
+        private static AlneVik.EvbeTecCtrl _CinemaNowCtrl;
 
         private static bool standbyEnabled;
         private static PowerManagement powerManager;
 
-        public static AlneVik.CinemaNowCtrlClass Control { get { return _CinemaNowCtrl; } }
+        public static AlneVik.EvbeTecCtrl Control { get { return _CinemaNowCtrl; } }
+
+        private static Timer standbyTimer;
+
+        /// <summary>
+        /// Start-up: takes the media-manager control, attaches the handlers of its events, creates
+        /// the list of pending removals and the power manager and starts the standby timer. The
+        /// host calls it once, before anything reads Control.
+        /// </summary>
+        public static void Init(AlneVik.EvbeTecCtrl control)
+        {
+            _CinemaNowCtrl = control;
+            _CinemaNowCtrl.DeviceStatus += _CinemaNowCtrl_DeviceStatus;
+            _CinemaNowCtrl.SynchError += _CinemaNowCtrl_SynchError;
+            _CinemaNowCtrl.SynchDeviceProgress += _CinemaNowCtrl_SynchDeviceProgress;
+            _CinemaNowCtrl.DownloadUpdate += _CinemaNowCtrl_DownloadUpdate;
+            _CinemaNowCtrl.ContentUpdate += _CinemaNowCtrl_ContentUpdate;
+            _CinemaNowCtrl.ListUpdate += _CinemaNowCtrl_ListUpdate;
+
+            waitAddEventTimers = new SortedList<string, Timer>();
+            powerManager = new PowerManagement();
+            standbyEnabled = true;
+
+            standbyTimer = new Timer();
+            standbyTimer.Interval = 30000;
+            standbyTimer.Tick += new EventHandler(SetStandby_Tick);
+            standbyTimer.Start();
+        }
 
         /// <summary>
         /// Timer handler: disables standby while a download runs and re-enables it once none runs;
@@ -135,7 +162,7 @@ namespace SettingsAndPrefs
         }
 
         public delegate void SyncErrorEvengHandler(ESynchError errorType, string description);
-        public delegate void SyncProgressEvengHandler(string contentID, int progress, int currentSize, int TotalSize);
+        public delegate void SyncProgressEvengHandler(string contentID, int progress, long currentSize, long TotalSize);
 
         public static event SyncErrorEvengHandler SyncError;
         public static event SyncProgressEvengHandler SyncProgress;
@@ -156,14 +183,14 @@ namespace SettingsAndPrefs
 
             if (segs[0].Equals("SYNCH_END"))
                 return;
-            int currentSize = int.Parse(segs[1]);
-            int totalSize = int.Parse(segs[2]);
+            long currentSize = long.Parse(segs[1]);
+            long totalSize = long.Parse(segs[2]);
             int progress = 0;
             // Guards the division; with total 0 progress stays 0. Example: 512 of 2048 KB gives
             // 25.
             if (totalSize > 0)
-                progress = 100 * currentSize / totalSize;
-            // Byte values are held in int, so sizes above about 2 GB in bytes overflow.
+                progress = (int)(100 * currentSize / totalSize);
+            // Byte values are held in long, so sizes above 2 GB come out whole.
             currentSize *= 1024; //KB to byte
             totalSize *= 1024; //KB to byte
 

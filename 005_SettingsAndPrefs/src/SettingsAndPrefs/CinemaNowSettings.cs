@@ -348,7 +348,7 @@ namespace SettingsAndPrefs
 		/// </summary>
 		public static bool Load()
 		{
-			AlneVik.CinemaNowSettingsClass cinemaNowSettingsClass = new AlneVik.CinemaNowSettingsClass();
+			AlneVik.EvbeTecSettingsClass cinemaNowSettingsClass = new AlneVik.EvbeTecSettingsClass();
 			CinemaNowSettings._bIsLoaded = CinemaNowSettings.FromJavascript(cinemaNowSettingsClass.allSettings);
 			Marshal.ReleaseComObject(cinemaNowSettingsClass);
 			return CinemaNowSettings._bIsLoaded;
@@ -356,7 +356,7 @@ namespace SettingsAndPrefs
 
 		public static int RevokeMachine()
 		{
-			AlneVik.CinemaNowSettingsClass cinemaNowSettingsClass = new AlneVik.CinemaNowSettingsClass();
+			AlneVik.EvbeTecSettingsClass cinemaNowSettingsClass = new AlneVik.EvbeTecSettingsClass();
 			int result = cinemaNowSettingsClass.RevokeMachine(1);
 			Marshal.ReleaseComObject(cinemaNowSettingsClass);
 			return result;
@@ -364,7 +364,7 @@ namespace SettingsAndPrefs
 
 		public static void Save()
 		{
-			AlneVik.CinemaNowSettingsClass cinemaNowSettingsClass = new AlneVik.CinemaNowSettingsClass();
+			AlneVik.EvbeTecSettingsClass cinemaNowSettingsClass = new AlneVik.EvbeTecSettingsClass();
 			// The text written here uses KEY=VALUE; pairs, which is a different shape from the
 			// JavaScript form that Load parses.
 			cinemaNowSettingsClass.allSettings = CinemaNowSettings.ToSettingsString();
@@ -373,7 +373,7 @@ namespace SettingsAndPrefs
 
 		public static int AuthorizeMachine()
 		{
-			AlneVik.CinemaNowSettingsClass cinemaNowSettingsClass = new AlneVik.CinemaNowSettingsClass();
+			AlneVik.EvbeTecSettingsClass cinemaNowSettingsClass = new AlneVik.EvbeTecSettingsClass();
 			int result = cinemaNowSettingsClass.AuthorizeMachine();
 			Marshal.ReleaseComObject(cinemaNowSettingsClass);
 			return result;
