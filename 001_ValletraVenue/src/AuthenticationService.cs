@@ -153,7 +153,7 @@ namespace Valletra.Venue
             guid = string.Empty;
             clientName = string.Empty;
 
-            RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\CinemaNow\\MediaManager");
+            RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\EvbeTec\\MediaManager");
             if (key == null)
             {
                 return;
@@ -177,7 +177,7 @@ namespace Valletra.Venue
             guid = appGuid;
             version = appVersion;
 
-            AlneVik.CinemaNowCtrl control = new AlneVik.CinemaNowCtrlClass();
+            AlneVik.EvbeTecCtrl control = new AlneVik.EvbeTecCtrlClass();
             clientName = control.GetMachineName();
         }
 
@@ -381,7 +381,7 @@ namespace Valletra.Venue
         {
             _forgotPassUserState = Guid.NewGuid();
             DownloadAPI.emailPasswordCompleted += new emailPasswordCompletedEventHandler(DownloadAPI_emailPasswordCompleted);
-            DownloadAPI.emailPasswordAsync(email, "CinemaNow", "http://www.cinemanow.com", _forgotPassUserState);
+            DownloadAPI.emailPasswordAsync(email, "http://www.cinemanow.com", "CinemaNow", _forgotPassUserState);
         }
 
         private void DownloadAPI_emailPasswordCompleted(object sender, emailPasswordCompletedEventArgs e)
