@@ -1,5 +1,9 @@
+using System;
+using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Windows;
+using System.Windows.Controls;
 
 namespace ValletraCentralFx.Framework
 {
@@ -23,6 +27,41 @@ namespace ValletraCentralFx.Framework
         public static bool SilentCheckInternet()
         {
             return NetworkInterface.GetIsNetworkAvailable();
+        }
+    
+        public static void BrowserNavigateTo(string url)
+        {
+            BrowserNavigateTo(url, url);
+        }
+
+        /// <summary>
+        /// Opens the page in a browser window with the given caption.
+        /// </summary>
+        public static void BrowserNavigateTo(string url, string title)
+        {
+            WebBrowser browser = new WebBrowser();
+            Window window = new Window { Title = title, Content = browser, Width = 900, Height = 700, Owner = Application.Current.MainWindow };
+            browser.Navigate(new Uri(url));
+            window.Show();
+        }
+
+        /// <summary>
+        /// Tells whether a file can be written in the folder (it is created when missing).
+        /// </summary>
+        public static bool CheckDirectoryWritable(string directory)
+        {
+            try
+            {
+                Directory.CreateDirectory(directory);
+                string probe = Path.Combine(directory, Path.GetRandomFileName());
+                File.WriteAllText(probe, "");
+                File.Delete(probe);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }

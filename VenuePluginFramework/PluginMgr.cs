@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+
+namespace Welrano.PluginFramework
+{
+    /// <summary>
+    /// The process-wide manager of the plugins, their tasks and services, and the task UIs that
+    /// are selected.
+    /// </summary>
+    public class PluginMgr
+    {
+        public delegate void TaskSelectedDelegate(TaskUI taskUISelected);
+
+        private static readonly PluginMgr current = new PluginMgr();
+
+        private readonly List<Plugin> plugins = new List<Plugin>();
+        private readonly Tasks taskList = new Tasks();
+        private readonly Categories categoryList = new Categories();
+        private readonly Services serviceList = new Services();
+        private readonly TaskUIs activeTaskUIList = new TaskUIs();
+        private readonly Dictionary<string, IReadOnlySettings> readOnlySettings = new Dictionary<string, IReadOnlySettings>();
+
+        public static PluginMgr Current
+        {
+            get { return current; }
+        }
+
+        /// <summary>
+        /// Raised by SelectTask with the UI of the selected task.
+        /// </summary>
+        public event TaskSelectedDelegate OnTaskSelected;
+
+        /// <summary>
+        /// The UI language code, e.g. "ENU".
+        /// </summary>
+        public string Language { get; set; }
+
+        public string PluginDirectory { get; set; }
+
+        public Tasks TaskList
+        {
+            get { return taskList; }
+        }
+
+        public Categories CategoryList
+        {
+            get { return categoryList; }
+        }
+
+        public Services ServiceList
+        {
+            get { return serviceList; }
+        }
+
+        public TaskUIs ActiveTaskUIList
+        {
+            get { return activeTaskUIList; }
+        }
+
+        public IDictionary<string, IReadOnlySettings> ReadOnlySettings
+        {
+            get { return readOnlySettings; }
+        }
+
+        /// <summary>
+        /// Loads every assembly of PluginDirectory (one already loaded is used as it is), creates
+        /// each Plugin subclass in it, publishes the plugin's tasks, categories and services and
+        /// merges its resources into the application's.
+        /// </summary>
+        public void FindPlugins()
+        {
+            foreach (string file in Directory.GetFiles(PluginDirectory, "*.dll"))
+            {
+                Assembly assembly = Load(file);
+                foreach (Type type in assembly.GetTypes().Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract))
+                {
+                    Plugin plugin = (Plugin)Activator.CreateInstance(type);
+                    plugins.Add(plugin);
+                    foreach (Task task in plugin.TaskItems)
+                    {
+                        task.Plugin = plugin;
+                        taskList.Add(task);
+                        if (!string.IsNullOrEmpty(task.Category))
+                            categoryList.Publish(task.Category);
+                    }
+                    serviceList.AddRange(plugin.ServiceItems);
+                    if (Application.Current != null)
+                        Application.Current.Resources.MergedDictionaries.Add(plugin.Resources);
+                }
+            }
+        }
+
+        private static Assembly Load(string file)
+        {
+            AssemblyName name = AssemblyName.GetAssemblyName(file);
+            Assembly loaded = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => AssemblyName.ReferenceMatchesDefinition(name, a.GetName()));
+            return loaded ?? Assembly.LoadFrom(file);
+        }
+
+        /// <summary>
+        /// Creates the task's UI the first time, makes it active and raises OnTaskSelected.
+        /// </summary>
+        public TaskUI SelectTask(Task task)
+        {
+            if (task.TaskUI == null)
+            {
+                TaskUI taskUI = (TaskUI)Activator.CreateInstance(task.TaskUIType);
+                taskUI.TaskInfo = task;
+                task.TaskUI = taskUI;
+            }
+            if (!activeTaskUIList.Contains(task.TaskUI))
+                activeTaskUIList.Add(task.TaskUI);
+            if (OnTaskSelected != null)
+                OnTaskSelected(task.TaskUI);
+            return task.TaskUI;
+        }
+
+        public void UnselectTask(TaskUI taskUI)
+        {
+            activeTaskUIList.Remove(taskUI);
+        }
+
+        public void StartupServices(StartupKind kind)
+        {
+            foreach (Service service in serviceList.Where(s => s.StartupKind == kind))
+                service.Start();
+        }
+
+        public void StopServices()
+        {
+            foreach (Service service in serviceList)
+                service.Stop();
+        }
+    }
+}
