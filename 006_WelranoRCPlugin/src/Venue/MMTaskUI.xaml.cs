@@ -385,12 +385,12 @@ namespace Welrano.RCPlugin.Venue
                         UTrace.TraceOut.Info("Hit test worked");
                         // A left flick means "next", so it maps to PageDown, and a right flick to
                         // PageUp.
-                        if (fi.Data.Direction == FLICKDIRECTION.FD_LEFT)
+                        if (fi.Data.Direction == FLICKDIRECTION.FLICKDIRECTION_LEFT)
                         {
                             // have to switch the direction of scroll for carousel
                             Carousel.PageDown();
                         }
-                        else if (fi.Data.Direction == FLICKDIRECTION.FD_RIGHT)
+                        else if (fi.Data.Direction == FLICKDIRECTION.FLICKDIRECTION_RIGHT)
                         {
                             // have to switch the direction of scroll for carousel
                             Carousel.PageUp();
@@ -861,7 +861,7 @@ namespace Welrano.RCPlugin.Venue
         // Launch the Store page
         private void Rent_Click(object sender, System.EventArgs e)
         {
-            JumpToMoviePage(CurrentVideo.TitleID, MovieOperation.MovieOpRent);
+            JumpToMoviePage(CurrentVideo.TitleID, MovieOperation.Purchase);
         }
 
         /// <summary>
@@ -1312,7 +1312,7 @@ namespace Welrano.RCPlugin.Venue
             }
             else
             {
-                JumpToMoviePage(CurrentVideo.TitleID, MovieOperation.MovieOpDetails);
+                JumpToMoviePage(CurrentVideo.TitleID, MovieOperation.Details);
             }
         }
 

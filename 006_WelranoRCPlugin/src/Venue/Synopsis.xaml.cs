@@ -134,7 +134,7 @@ namespace Welrano.RCPlugin.Venue
             RecommendedMovieInfo info = e.Parameter as RecommendedMovieInfo;          
             // Each suggestion button passes its own item as CommandParameter, so Parameter is a
             // RecommendedMovieInfo here.
-            MMTaskUI.JumpToMoviePage(info.TitleId, MovieOperation.Buy);
+            MMTaskUI.JumpToMoviePage(info.TitleId, MovieOperation.Purchase);
         }
 
         void _WatchButton_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -1302,21 +1302,21 @@ namespace Welrano.RCPlugin.Venue
                                 // Flicks right and left start scanning only if not already
                                 // scanning in that direction. Unlike the keyboard, they do not
                                 // toggle back to play.
-                                if (info.Data.Direction == FLICKDIRECTION.FLICK_RIGHT) { //Fast Forward. Right.
+                                if (info.Data.Direction == FLICKDIRECTION.FLICKDIRECTION_RIGHT) { //Fast Forward. Right.
                                     if (currentMovieType == MovieType.Premium && rxPlayerCtrl.rxPlayer.ChangePositionAllowed) {
                                         if (eWMP_PlayState.wmppsScanForward != rxPlayerCtrl.rxPlayer.playState) {
                                             rxPlayerCtrl.rxPlayer.fastforward();
                                         }
                                     }
                                 }
-                                else if (info.Data.Direction == FLICKDIRECTION.FLICK_LEFT) { //Rewind. Left.
+                                else if (info.Data.Direction == FLICKDIRECTION.FLICKDIRECTION_LEFT) { //Rewind. Left.
                                     if (currentMovieType == MovieType.Premium && rxPlayerCtrl.rxPlayer.ChangePositionAllowed) {
                                         if (eWMP_PlayState.wmppsScanReverse != rxPlayerCtrl.rxPlayer.playState) {
                                             rxPlayerCtrl.rxPlayer.fastrewind();
                                         }
                                     }
                                 }
-                                else if (info.Data.Direction == FLICKDIRECTION.FLICK_DOWN) {
+                                else if (info.Data.Direction == FLICKDIRECTION.FLICKDIRECTION_DOWN) {
                                     // A downward flick presses the bar's Prev button through UI
                                     // automation. It therefore runs the same Click path as a real
                                     // press, on whichever bar is active.
