@@ -8,7 +8,7 @@ using System.Xml.XPath;
 
 using Framework.UTrace;
 using Valletra.Venue;
-using ixvevo.PSG.UI.Controls;
+using hp.PSG.UI.Controls;
 
 namespace Welrano.RCPlugin.Venue
 {

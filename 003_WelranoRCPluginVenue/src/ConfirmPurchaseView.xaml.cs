@@ -9,7 +9,9 @@ using Welrano.RCPlugin.Venue.CNBrowseAPI;
 using Valletra.Venue;
 using Valletra.Venue.CNDownloadAPI;
 using Welrano.PluginFramework;
-using ValletraCentralFx.Framework.Controls;
+using ProductListing = Welrano.RCPlugin.Venue.CNBrowseAPI.ProductListing;
+using FileProfile = Welrano.RCPlugin.Venue.CNBrowseAPI.FileProfile;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
 {
@@ -326,8 +328,8 @@ namespace Welrano.RCPlugin.Venue
                         {
                             // A rental is always queued as a full download, whatever the download
                             // mode is.
-                            if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.ONLY_DOWNLOAD)
-                                || (Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.BOTH)
+                            if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.OnlyPc)
+                                || (Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.PcAndPortable)
                                 || PurchaseData.PurchaseType == PurchaseType.RENT)
                             {
                                 downloadStarted = true;
@@ -337,7 +339,7 @@ namespace Welrano.RCPlugin.Venue
                                     // In BOTH mode with a portable asset, DownloadPortableFirst
                                     // chooses between a general refresh and fetching this pass.
                                     // The settings are loaded lazily before they are read.
-                                    if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.BOTH) && HasPortable)
+                                    if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.PcAndPortable) && HasPortable)
                                     {
                                         if (SettingsAndPrefs.CinemaNowSettings.IsLoaded == false)
                                         {
@@ -364,8 +366,8 @@ namespace Welrano.RCPlugin.Venue
                             // mode a title can get both a full and a portable download.
                             if (HasPortable)
                             {
-                                if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.ONLY_INDEX) ||
-                                    (Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.BOTH))
+                                if ((Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.OnlyPortable) ||
+                                    (Preferences.CurrentPreferences.DownloadMode == EnumDownloadMode.PcAndPortable))
                                 {
                                     CinemaNowCtrl.Control.GetPortableByPass(purchaseResponse.PassID.ToString());
                                     downloadStarted = true;

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Navigation;
 using ValletraCentralFx.Framework;
 using System.Globalization;
-using ValletraCentralFx.ViewModel;
 using Valletra.Venue;
 using System.Windows.Threading;
 using System.Collections.Generic;
@@ -182,7 +181,12 @@ namespace Welrano.RCPlugin.Venue
             }
 
             // Reached only when the account exists, either created just now or on an earlier
-            // submit.
+            // submit. Submitted from the account page, there is no card to send.
+            if (string.IsNullOrEmpty(info.CCNumber))
+            {
+                SelectPageCommand.Execute(2, this);
+                return;
+            }
             SubmitBillingInfo();
         }
 

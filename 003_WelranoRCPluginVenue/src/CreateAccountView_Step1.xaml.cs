@@ -6,6 +6,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Text.RegularExpressions;
 using ValletraCentralFx.Framework;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
 {

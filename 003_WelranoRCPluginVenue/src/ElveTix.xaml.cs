@@ -23,6 +23,7 @@ using Microsoft.Web.Services3.Security.Tokens;
 using System.Windows.Navigation;
 using System.Reflection;
 using System.Security.Cryptography;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
 {
@@ -188,6 +189,7 @@ namespace Welrano.RCPlugin.Venue
 
         public void navigate(string url)
         {
+            _frame.Navigate(new Uri(url, UriKind.RelativeOrAbsolute));
         }
 
         private void cmdBindingActivate_Executed(object sender, ExecutedRoutedEventArgs e)

@@ -14,11 +14,12 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
-using gardaLio.UI.Controls;
+using hp.PSG.UI.Controls;
 using ValletraCentralFx.Framework;
 using Timer = System.Timers.Timer;
 using Welrano.RCPlugin.Venue.CNBrowseAPI;
-using Valletra.Venue.AuthenticationService;
+using static Valletra.Venue.AuthenticationService;
+using UTrace = Framework.UTrace;
 
 
 #endregion
@@ -988,7 +989,7 @@ namespace Welrano.RCPlugin.Venue
                 UTrace.TraceOut.Info("Error loading dispatch");
                 List<string> strings = getErrorDialogText();
 
-                MessageDialog.ShowMessage(strings[0], strings[1], strings[2], TryFindResource("TextCommon.Ok") as string);
+                MessageDialog.ShowMessage(strings[0], strings[1], strings[2], TryFindResource("TextCommon.Ok") as string, null);
 
                 // The error text replaces the store only once. The flag is cleared so the next
                 // load starts clean.

@@ -9,7 +9,7 @@ using System.ComponentModel;
 using ValletraCentralFx.Framework;
 using Valletra.Venue;
 
-using ixvevo.PSG.UI.Controls; // LayoutChangeWaitAnimation
+using hp.PSG.UI.Controls; // LayoutChangeWaitAnimation
 
 namespace Welrano.RCPlugin.Venue
 {
@@ -120,7 +120,7 @@ namespace Welrano.RCPlugin.Venue
                                                       null,
                                                       this.TryFindResource("TextCommon.Cancel") as string,
                                                       this.TryFindResource("TextCommon.Ok") as string,
-                                                      MessageDialog.ButtonBehaviors.Button1IsCancel) == MessageDialog.ResultButton.Button1)
+                                                      MessageDialog.ButtonBehaviors.Button1IsCancel) == 0)
                         {
                             _Password.Clear();
                             _Password.Focus();

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Threading;
 using System.Windows.Media.Imaging;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
 {
