@@ -108,9 +108,15 @@ namespace Welrano.PluginFramework
         {
             if (task.TaskUI == null)
             {
-                TaskUI taskUI = (TaskUI)Activator.CreateInstance(task.TaskUIType);
-                taskUI.TaskInfo = task;
-                task.TaskUI = taskUI;
+                TaskUI.creating = task;
+                try
+                {
+                    task.TaskUI = (TaskUI)Activator.CreateInstance(task.TaskUIType);
+                }
+                finally
+                {
+                    TaskUI.creating = null;
+                }
             }
             if (!activeTaskUIList.Contains(task.TaskUI))
                 activeTaskUIList.Add(task.TaskUI);

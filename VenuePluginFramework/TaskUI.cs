@@ -9,6 +9,16 @@ namespace Welrano.PluginFramework
     /// </summary>
     public class TaskUI : UserControl
     {
+        // The task whose UI PluginMgr.SelectTask is creating, so that the UI's own constructor
+        // already finds its TaskInfo.
+        [System.ThreadStatic]
+        internal static Task creating;
+
+        public TaskUI()
+        {
+            TaskInfo = creating;
+        }
+
         public Task TaskInfo { get; internal set; }
     }
 

@@ -159,6 +159,7 @@ namespace SettingsAndPrefs
             SYNCH_ERR_SYSTEM_FAILED,
             SYNCH_ERR_NO_CONN_DOWNLOAD,
             SYNCH_ERR_WMP11_INSTALLED,
+            SYNCH_ERR_DEVICE_DISCONNECTED,
         }
 
         public delegate void SyncErrorEvengHandler(ESynchError errorType, string description);

@@ -1,12 +1,9 @@
 using System;
 using System.Text;
-using Welrano.ACTM.MediaManagement;
-using Welrano.ACTM.Common;
 using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Welrano.ACTM.TaskPortal;
 
 namespace Welrano.RCPlugin.Venue
 {

@@ -8,19 +8,19 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Shapes;
 
-using VenuePluginExtenders;
 
 // This are components provided with the plugin framework
 using Welrano.RCPlugin.WMP;
 using Welrano.PluginFramework;
-using Framework = ValletraCentralFx.Framework;
+using Framework;
 using SettingsAndPrefs;
-using Interop.AlneVik;
+using AlneVik;
 using hp.PSG.UI.Controls;
 using ValletraCentralFx.Framework;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
+using UTrace = Framework.UTrace;
 
 
 namespace Welrano.RCPlugin.Venue
@@ -68,7 +68,7 @@ namespace Welrano.RCPlugin.Venue
             set { currentVideo = value; }
         }
 
-        private SettingsAndPrefs.EnumMovieListFilterType movieListFilterType = EnumMovieListFilterType.AllVideos;
+        private SettingsAndPrefs.EnumMovieListFilterType movieListFilterType = EnumMovieListFilterType.AllByName;
         private static MMTaskUI theInstance;
 
         // Indicate if this window holds for a dialog to show.
@@ -144,6 +144,33 @@ namespace Welrano.RCPlugin.Venue
                 }), null);
         }
         #region Constructor and Deconstructor
+        /// <summary>
+        /// Builds the library view over a new Videos model, follows sign-in changes and the media
+        /// manager's messages, restores the saved filter and loads the library.
+        /// </summary>
+        public MMTaskUI()
+        {
+            theInstance = this;
+            InitializeComponent();
+            DoLocalization();
+
+            videos = new Videos();
+            videos.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(movies_CollectionChanged);
+            videos.DataReady += new EventHandler(OnMoviesReady);
+            movieList = new CollectionViewSource();
+            movieList.Source = videos;
+            _MovieList.ItemsSource = movieList.View;
+
+            Valletra.Venue.AuthenticationService.Instance.IsSignedInChanged += new Valletra.Venue.IsSignedInChangedEventHandler(OnIsSignedInChanged);
+            OnIsSignedInChanged(null, new Valletra.Venue.IsSignedInChangedEventArgs(Valletra.Venue.AuthenticationService.Instance.IsSignedIn));
+            SettingsAndPrefs.CinemaNowCtrl.Control.MessageUpdate += new _IEvbeTecCtrlEvents_MessageUpdateEventHandler(_CinemaNowControl_MessageUpdate);
+
+            InitSort();
+            movieListFilterType = Preferences.CurrentPreferences.MovieListSortType;
+            videos.Init();
+            SortMoviesByPreference();
+        }
+
         private void DoLocalization()
         {
             Framework.UTrace.TraceOut.Info("{0}: MMTaskUI.DoLocalization", DateTime.Now.ToString("mm:ss.fff"));
@@ -626,7 +653,7 @@ namespace Welrano.RCPlugin.Venue
             if (!SettingsAndPrefs.CinemaNowCtrl.Control.HaveLicense(CurrentVideo.Premium.ProviderMovieID))
             {
                 int hr = 0;
-                if (!SettingsAndPrefs.CinemaNowCtrl.Control.GetLicense(CurrentVideo.Premium.ProviderMovieID, ref hr))
+                if (!SettingsAndPrefs.CinemaNowCtrl.Control.GetLicense(CurrentVideo.Premium.ProviderMovieID, out hr))
                 {
                     // For a network-not-found result, a true answer from the dialog calls OnPlay
                     // again. The whole sequence repeats, including the file check and the
@@ -638,8 +665,8 @@ namespace Welrano.RCPlugin.Venue
                         bool result = MessageBox.ShowEx(
                                 FindResource("PlaybackErrorDlg.licenseAcquisitionTitle") as string,
                                 true,
-                                 FindResource("textCommon.btnCancel") as string,
                                 FindResource("textCommon.btnTryAgain") as string,
+                                 FindResource("textCommon.btnCancel") as string,
                                 false, 
                                 false, 
                                 TextFormatter.CreateBold(twoLine), oneLine);
@@ -879,7 +906,7 @@ namespace Welrano.RCPlugin.Venue
                 return;
             }
 
-            VenueStore StoreTaskUI =  pm.SelectTask(storeTask) as VenueStore;
+            ElveTix StoreTaskUI =  pm.SelectTask(storeTask) as ElveTix;
             if (StoreTaskUI == null)
             {
                 return;
@@ -1090,13 +1117,14 @@ namespace Welrano.RCPlugin.Venue
                             || _SearchFilterItem.Visibility == Visibility.Visible)
                         {
                             movieListFilterType = (EnumMovieListFilterType)selectedItem.Tag;
+                            Preferences.CurrentPreferences.MovieListSortType = movieListFilterType;
                             SortMoviesByPreference();
                         }
                     }
                 }
                 if (selectedItem != null 
                     && selectedItem.Tag != null 
-                    && (EnumMovieListFilterType)selectedItem.Tag == EnumMovieListFilterType.Playable)
+                    && (EnumMovieListFilterType)selectedItem.Tag == EnumMovieListFilterType.ReadyToWatch)
                 {
                     // The view is refreshed on playability changes only under the Playable filter,
                     // where those changes alter membership. Under other filters the handler is
@@ -1120,19 +1148,19 @@ namespace Welrano.RCPlugin.Venue
         {
             switch (movieListFilterType)
             {
-                case EnumMovieListFilterType.AllVideos:
+                case EnumMovieListFilterType.AllByName:
                     this._SearchText.Text = "";
                     movieList.View.Filter = null;
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("TitleName", ListSortDirection.Ascending));
                     break;
-                case EnumMovieListFilterType.AllVideos_Recent:
+                case EnumMovieListFilterType.AllByDownloadTime:
                     this._SearchText.Text = "";
                     movieList.View.Filter = null;
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("PassID", ListSortDirection.Descending));
                     break;
-                case EnumMovieListFilterType.Playable:
+                case EnumMovieListFilterType.ReadyToWatch:
                     this._SearchText.Text = "";
                     movieList.View.Filter = delegate(object item)
                     {
@@ -1141,7 +1169,7 @@ namespace Welrano.RCPlugin.Venue
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("TitleName", ListSortDirection.Ascending));
                     break;
-                case EnumMovieListFilterType.PurchasedVideos:
+                case EnumMovieListFilterType.Rentals:
                     this._SearchText.Text = "";
                     movieList.View.Filter = delegate(object item)
                     {
@@ -1150,7 +1178,7 @@ namespace Welrano.RCPlugin.Venue
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("PassID", ListSortDirection.Descending));
                     break;
-                case EnumMovieListFilterType.PurchasedVideos_Expiring:
+                case EnumMovieListFilterType.RentalsSoonExpired:
                     this._SearchText.Text = "";
                     if(null != movieList)
                     {
@@ -1159,7 +1187,7 @@ namespace Welrano.RCPlugin.Venue
                             Video v = item as Video;
                             if (v.PurchaseType == EPurchaseType.Rent && !v.Expired)
                             {
-                                // expiring videos are purchased videos with an expired date less than seven days
+                                // expiring videos are rentals with an expired date less than seven days
                                 if (v.ExpireTime == DateTime.MaxValue)
                                 {
                                     return false;
@@ -1179,7 +1207,7 @@ namespace Welrano.RCPlugin.Venue
                         movieList.View.SortDescriptions.Add(new SortDescription("PassID", ListSortDirection.Descending));
                     }
                     break;
-                case EnumMovieListFilterType.PurchasedVideos_Expired:
+                case EnumMovieListFilterType.RentalsExpired:
                     this._SearchText.Text = "";
                     movieList.View.Filter = delegate(object item)
                     {
@@ -1189,7 +1217,7 @@ namespace Welrano.RCPlugin.Venue
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("TitleName", ListSortDirection.Ascending));
                     break;
-                case EnumMovieListFilterType.RentedVideos:
+                case EnumMovieListFilterType.Purchases:
                     this._SearchText.Text = "";
                     movieList.View.Filter = delegate(object item)
                     {
@@ -1198,7 +1226,7 @@ namespace Welrano.RCPlugin.Venue
                     movieList.View.SortDescriptions.Clear();
                     movieList.View.SortDescriptions.Add(new SortDescription("TitleName", ListSortDirection.Ascending));
                     break;
-                case EnumMovieListFilterType.PortableVideos:
+                case EnumMovieListFilterType.Portables:
                     this._SearchText.Text = "";
                     movieList.View.Filter = delegate(object item)
                     {

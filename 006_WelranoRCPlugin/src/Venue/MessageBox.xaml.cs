@@ -26,7 +26,7 @@ namespace Welrano.RCPlugin.Venue
         /// Shared by all instances; a hyperlink whose Name is a key here runs that handler instead
         /// of browsing.
         /// </summary>
-        private static Dictionary<string, RoutedEventHandler> HyperLinkEventMap = new Dictionary<string,RoutedEventHandler>();
+        internal static Dictionary<string, RoutedEventHandler> HyperLinkEventMap = new Dictionary<string,RoutedEventHandler>();
 
         public string msgAbstractText
         {

@@ -8,10 +8,10 @@ using System;
 using System.Web;
 
 
-using Framework = Sony.FrameworkCore;
+using Framework;
 using Welrano.PluginFramework;
 using Plugin = Welrano.PluginFramework.Plugin;
-using SettingsAndPreferences;
+using SettingsAndPrefs;
 
 namespace Welrano.RCPlugin.Venue
 {

@@ -310,7 +310,7 @@ namespace Welrano.RCPlugin.Venue
                 // window after DestroyControl, because the static VenuePlayer event still holds
                 // this handler.
                 if (this._playerControl != null
-                    && this.currentMovieType == MovieType.Video)
+                    && this.currentMovieType == MovieType.Premium)
                 {
                     this._playerControl.UpdateControlState(status);
                 }
@@ -336,7 +336,7 @@ namespace Welrano.RCPlugin.Venue
             // are never both visible.
             switch (this.currentMovieType)
             {
-                case MovieType.Video:
+                case MovieType.Premium:
                     this._playerControl.Visibility = Visibility.Visible;
                     this._trailerPlayerControl.Visibility = Visibility.Collapsed;
                     break;

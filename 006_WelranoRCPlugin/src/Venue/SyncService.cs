@@ -6,8 +6,7 @@ using System.Windows;
 using System.Windows.Threading;
 using ValletraCentralFx.Framework;
 using SettingsAndPrefs;
-using SettingsAndPrefs.CinemaNowCtrl;
-using VenuePlugin.Properties;
+using static SettingsAndPrefs.CinemaNowCtrl;
 using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
@@ -32,7 +31,7 @@ namespace Welrano.RCPlugin.Venue
             _service = new SyncService();
             // Runs the device handler once at startup so that targetDevice and DeviceStatus
             // reflect a device that is already connected.
-            _service.CinemaNowCtrl_PortableDeviceChanged(PortableDeviceEvent.PDLogOff, "");
+            _service.CinemaNowCtrl_PortableDeviceChanged(PortableDeviceEvent.DEVICE_REMOVED, "");
             CinemaNowCtrl.PortableDeviceChanged += _service.CinemaNowCtrl_PortableDeviceChanged;
         }
         /// <summary>
@@ -123,7 +122,7 @@ namespace Welrano.RCPlugin.Venue
             VideoToSync.Percent = 0;
             // A portable file that is already downloaded skips both the internet check and the
             // download.
-            if (VideoToSync.Portable != null && VideoToSync.Portable.DownloadStatus == EDownloadStatus.DOWNLOADED)
+            if (VideoToSync.Portable != null && VideoToSync.Portable.DownloadStatus == EDownloadStatus.COMPLETE)
             {
                 SynchFileToDevice();
                 return;
@@ -155,7 +154,7 @@ namespace Welrano.RCPlugin.Venue
                     CinemaNowCtrl.Control.GetAlternate(VideoToSync.Premium.ProviderMovieID);
                     StartCheckPortable();
                 }
-                else if (VideoToSync.Portable.DownloadStatus != EDownloadStatus.DOWNLOADED && VideoToSync.Portable.DownloadStatus != EDownloadStatus.DOWNLOADING)
+                else if (VideoToSync.Portable.DownloadStatus != EDownloadStatus.COMPLETE && VideoToSync.Portable.DownloadStatus != EDownloadStatus.DOWNLOADING)
                     CinemaNowCtrl.StartDownloading(VideoToSync.Portable.ProviderMovieID);
             }
         }
@@ -185,7 +184,7 @@ namespace Welrano.RCPlugin.Venue
                     checkPortableThread = null;
                     // Runs on the worker thread, so sync or download is started from there rather
                     // than from the dispatcher.
-                    if (VideoToSync.Portable.DownloadStatus == EDownloadStatus.DOWNLOADED)
+                    if (VideoToSync.Portable.DownloadStatus == EDownloadStatus.COMPLETE)
                         SynchFileToDevice();
                     else if (VideoToSync.Portable.DownloadStatus != EDownloadStatus.DOWNLOADING)
                         CinemaNowCtrl.StartDownloading(VideoToSync.Portable.ProviderMovieID);
@@ -242,15 +241,15 @@ namespace Welrano.RCPlugin.Venue
                 return;
             switch (args.Status)
             {
-            case EDownloadStatus.STOP_DOWNLOAD:
-            case EDownloadStatus.ERROR_SET_WINDOW_HANDLE:
+            case CinemaNowCtrl.EDownloadStatus.Stopped:
+            case CinemaNowCtrl.EDownloadStatus.Error:
                 UTrace.TraceOut.Error("Downloading portable file was interrupted!! Sync process is going to cancel...");
                 VideoToSync.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                 {
                     StopSync();
                 }));
                 break;
-            case EDownloadStatus.FULLY_DOWNLOAD:
+            case CinemaNowCtrl.EDownloadStatus.DownloadComplete:
                 SynchFileToDevice();
                 break;
             default:
@@ -274,18 +273,18 @@ namespace Welrano.RCPlugin.Venue
 
             // Re-reads the first device and free space so the dialogs below use current device
             // information.
-            _service.CinemaNowCtrl_PortableDeviceChanged(PortableDeviceEvent.PDLogOff, "");
+            _service.CinemaNowCtrl_PortableDeviceChanged(PortableDeviceEvent.DEVICE_REMOVED, "");
 
             string title = StringResources.GetString("SyncDlg.Title");
             string notify, body, link;
             switch (errorType)
             {
-            case ESynchError.SYNCH_SUCCESS:
+            case ESynchError.SYNCH_ERR_SYNCH_COMPLETE:
                 VideoToSync.Percent = 100;
                 MessageBox.ShowEx(StringResources.GetString("SyncDlg.Title"), StringResources.GetString("textCommon.btnOK"),
                     TextFormatter.CreateBold(StringResources.GetString("SyncDlg.msgSyncComplete")));
                 break;
-            case ESynchError.SYNCH_ERROR_NO_DEVICE:
+            case ESynchError.SYNCH_ERR_NO_DEVICE:
                 notify = StringResources.GetString("SyncDlg.errNoDevice1");
                 body = StringResources.GetString("SyncDlg.errNoDevice2");
                 link = TextFormatter.CreateHyperLink(StringResources.GetString("SyncDlg.errNoDevice3"), UrlRedirectSettings.PortableInfoURL);
@@ -302,7 +301,7 @@ namespace Welrano.RCPlugin.Venue
                     return;
                 }
                break;
-            case ESynchError.SYNCH_ERROR_MUTI_DEVICE:
+            case ESynchError.SYNCH_ERR_MULTI_DEVICE:
                 notify = StringResources.GetString("SyncDlg.errMutiDevice1");
                 body = StringResources.GetString("SyncDlg.errMutiDevice2");
                 if (MessageBox.ShowEx(title,
@@ -316,21 +315,21 @@ namespace Welrano.RCPlugin.Venue
                     return;
                 }
                break;
-            case ESynchError.SYNCH_ERROR_BUSY_DURING_DUPLICATION:
+            case ESynchError.SYNCH_ERR_DEVICE_BUSY:
                 notify = StringResources.GetString("SyncDlg.errDuplicateSync1");
                 notify = string.Format(notify, VideoToSync.TitleName);
                 body = StringResources.GetString("SyncDlg.errDuplicateSync2");
                 MessageBox.ShowEx(title, StringResources.GetString("textCommon.btnOK"),
                     TextFormatter.CreateBold(notify), body);
                 break;
-            case ESynchError.SYNCH_ERROR_EXPIRED_LICENSE:
-            case ESynchError.SYNCH_ERROR_INVALID_LICENSE:
+            case ESynchError.SYNCH_ERR_NORIGHTS:
+            case ESynchError.SYNCH_ERR_INCORRECT_RIGHTS:
                 notify = StringResources.GetString("SyncDlg.errLicenseRunOut");
                 notify = string.Format(notify, VideoToSync.TitleName);
                 MessageBox.ShowEx(title, StringResources.GetString("textCommon.btnOK"),
                     notify);
                 break;
-            case ESynchError.SYNCH_ERROR_NO_SPACE:
+            case ESynchError.SYNCH_ERR_NOT_ENOUGH_SPACE:
                 notify = string.Format(StringResources.GetString("SyncDlg.errSpaceNotEnough1"), targetDevice.Name);
                 body = StringResources.GetString("SyncDlg.errSpaceNotEnough2");
                 // Free size is divided by 1024 and the expected size by 1048576; for example
@@ -349,7 +348,7 @@ namespace Welrano.RCPlugin.Venue
                     return;
                 }
                break;
-            case ESynchError.SYNCH_ERROR_DEVICE_DISCONNECTED:
+            case ESynchError.SYNCH_ERR_DEVICE_DISCONNECTED:
                 notify = StringResources.GetString("SyncDlg.errDeviceDisconnect1");
                 body = StringResources.GetString("SyncDlg.errDeviceDisconnect2");
                 if (MessageBox.ShowEx(title,
@@ -363,7 +362,7 @@ namespace Welrano.RCPlugin.Venue
                     return;
                 }
                break;
-            case ESynchError.SYNCH_ERROR_LOST_INTERNET_CONNECTION:
+            case ESynchError.SYNCH_ERR_NO_CONN_LICENSE:
                 notify = StringResources.GetString("SyncDlg.errLostInternet1");
                 body = StringResources.GetString("SyncDlg.errLostInternet2");
                 if (MessageBox.ShowEx(title,
@@ -377,16 +376,16 @@ namespace Welrano.RCPlugin.Venue
                     return;
                 }
                break;
-            case ESynchError.SYNCH_ERROR_USER_CANCEL:
+            case ESynchError.SYNCH_ERR_USER_CANCELLED:
                break;
-            case ESynchError.SYNCH_ERROR_MEDIA_RIGHTS_EXPIRED:
-            case ESynchError.SYNCH_ERROR_MEDIA_USE_RIGHT_MAX:
-            case ESynchError.SYNCH_ERROR_MEDIA_USE_RIGHT_ONLY_ONCE:
-            case ESynchError.SYNCH_ERROR_MEDIA_USE_RIGHT_SET_ORDER_MAX:
-            case ESynchError.SYNCH_ERROR_MEDIA_PLAYBACK_TIME_EXPIRED:
+            case ESynchError.SYNCH_ERR_LICENSE_NOTEXIST:
+            case ESynchError.SYNCH_ERR_GET_LIC_FAILED:
+            case ESynchError.SYNCH_ERR_SECOND_TIME:
+            case ESynchError.SYNCH_ERR_INVALID_CONTENT:
+            case ESynchError.SYNCH_ERR_NO_CONN_DOWNLOAD:
             default:
                 notify = string.Format(StringResources.GetString("SyncDlg.errUnkown"), errorType);
-                MessageBox.ShowEx(title, StringResources.GetString("textCommon.btnOK"), description);
+                MessageBox.ShowEx(title, StringResources.GetString("textCommon.btnOK"), notify);
                break;
             }
 
@@ -394,7 +393,7 @@ namespace Welrano.RCPlugin.Venue
             // processing flags.
             StopSync();
         }
-        void CinemaNowCtrl_SyncProgress(string contentID, int progress, int currentSize, int TotalSize)
+        void CinemaNowCtrl_SyncProgress(string contentID, int progress, long currentSize, long TotalSize)
         {
             this.VideoToSync.Status = EStatus.Syncing;
             this.VideoToSync.Percent = progress;

@@ -1,3 +1,4 @@
+using UTrace = Framework.UTrace;
 namespace Welrano.RCPlugin.Venue
 {
     using System;
@@ -13,7 +14,6 @@ namespace Welrano.RCPlugin.Venue
 
     using ValletraCentralFx.Framework;
 
-    using VenuePlugin.Properties;
     using Framework;
 
 
@@ -114,7 +114,7 @@ namespace Welrano.RCPlugin.Venue
         private void bindShortCutCommand()
         {
 
-            RoutedCommand cmd = new RoutedCommand("Back", typeof(VenueStore));
+            RoutedCommand cmd = new RoutedCommand("Back", typeof(ElveTix));
             cmd.InputGestures.Add(new KeyGesture(Key.Left, ModifierKeys.Alt));
             StoreBackCommandBinding = new CommandBinding(cmd);
             StoreBackCommandBinding.CanExecute += cmd_CanExecuted;

@@ -15,12 +15,12 @@ using Welrano.RCPlugin.WMP;
 using Welrano.PluginFramework;
 using RXPLAYER = Welrano.RCPlugin.Venue.RxPlayer;
 
-using CinePlayer;
 using System.Runtime.InteropServices;
 using SettingsAndPrefs;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Windows.Media.Animation;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue 
 {
@@ -1388,10 +1388,10 @@ namespace Welrano.RCPlugin.Venue
                     lastLendPosition = QueryLastPosition(guid);
                 }
 
-                // The saved position is applied only in ContinuousResume mode. Otherwise the file
+                // The saved position is applied only in AlwaysResume mode. Otherwise the file
                 // starts at 0. Trailers pass a null guid, so they never query a saved position and
                 // always start at 0 here.
-                if (Preferences.CurrentPreferences.ResumePlaybackMode == EnumResumePlaybackMode.ContinuousResume) {
+                if (Preferences.CurrentPreferences.ResumePlaybackMode == EnumResumePlaybackMode.AlwaysResume) {
                     rxPlayerCtrl.rxPlayer.CurrentPostion = lastLendPosition;
                 }
                 else {
@@ -1424,8 +1424,8 @@ namespace Welrano.RCPlugin.Venue
                 }
             }
 
-            // This asks OnWMPPlayStateChanged to enter full screen on the first Playing state.
-            bStartPlayInFullScreenMode = true;
+            // A full-screen request from SetFullScreen is taken up by OnWMPPlayStateChanged on the
+            // first Playing state.
             rxPlayerCtrl.rxPlayer.play();
 
             rxPlayerCtrl.Enabled = true;
@@ -1448,12 +1448,12 @@ namespace Welrano.RCPlugin.Venue
         /// </summary>
         private void Individualize() {
             Object sIndivValue = RegTool.GetRegistryValue(Microsoft.Win32.RegistryHive.LocalMachine,
-                                                          "SOFTWARE\\CinemaNow\\MediaManager",
+                                                          "SOFTWARE\\EvbeTec\\MediaManager",
                                                           "INDIV");
 
             //value is not 1 or the key not exist
             if (null == sIndivValue) {
-                UTrace.TraceOut.Error(@"Can't find registry SOFTWARE\CinemaNow\MediaManager\INDIV");
+                UTrace.TraceOut.Error(@"Can't find registry SOFTWARE\EvbeTec\MediaManager\INDIV");
                 return;
             }
             UTrace.TraceOut.Error(@"registry INDIV = " + sIndivValue.ToString());
@@ -1468,7 +1468,7 @@ namespace Welrano.RCPlugin.Venue
 
             //get app path
             string sAppPath = RegTool.GetStringValue(Microsoft.Win32.RegistryHive.LocalMachine,
-                                                     "SOFTWARE\\CinemaNow\\MediaManager",
+                                                     "SOFTWARE\\EvbeTec\\MediaManager",
                                                      "AppPath");
             if (string.IsNullOrEmpty(sAppPath))
                 return;
@@ -1499,7 +1499,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         public void SetFullScreen(bool fullScreenFlag) {
-            bFullScreen = fullScreenFlag;
+            bStartPlayInFullScreenMode = fullScreenFlag;
         }
 
         /// <summary>

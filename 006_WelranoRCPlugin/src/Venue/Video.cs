@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Windows;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue
 {
@@ -55,7 +56,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         /// <summary>
-        /// Only Complete, Downloading and Paused map to a known state; everything else becomes
+        /// Only DownloadComplete, ProgressUpdate and Paused map to a known state; everything else becomes
         /// UNKNOWN_STATE. PENDING comes only from the zero-byte rule in DownloadUpdate.
         /// </summary>
         internal static EDownloadStatus Convert(SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus status)
@@ -64,9 +65,9 @@ namespace Welrano.RCPlugin.Venue
             eStatus = status;
             switch (eStatus)
             {
-                case SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus.Complete:
+                case SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus.DownloadComplete:
                     return EDownloadStatus.COMPLETE;
-                case SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus.Downloading:
+                case SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus.ProgressUpdate:
                     return EDownloadStatus.DOWNLOADING;
                 case SettingsAndPrefs.CinemaNowCtrl.EDownloadStatus.Paused:
                     return EDownloadStatus.PAUSED;

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Media.Converters;
 using System.Windows.Data;
 using System.Globalization;
-using RcRxCommonUI.Library;
 using System.Windows;
 
 namespace Welrano.RCPlugin.Venue

@@ -38,6 +38,7 @@ namespace Welrano.RCPlugin.Venue
         public Videos()
         {
             CollectionChanged += new NotifyCollectionChangedEventHandler(Videos_CollectionChanged);
+            VideoListUpdateEnd += new EventHandler(FireDataReady);
             thumbnailCache.ThumbnailReady += new ThumbnailCache.ThumbnailReadyEventHandler(ShowThumbnail);
         }
 
@@ -113,10 +114,10 @@ namespace Welrano.RCPlugin.Venue
         {
             List<CinemaNowCtrl.EDownloadStatus> updates = new List<CinemaNowCtrl.EDownloadStatus>( 
                 new CinemaNowCtrl.EDownloadStatus[]{
-                    CinemaNowCtrl.EDownloadStatus.Downloading,
-                    CinemaNowCtrl.EDownloadStatus.Downloaded,
+                    CinemaNowCtrl.EDownloadStatus.ProgressUpdate,
+                    CinemaNowCtrl.EDownloadStatus.DownloadComplete,
                     CinemaNowCtrl.EDownloadStatus.Paused,
-                    CinemaNowCtrl.EDownloadStatus.Watching
+                    CinemaNowCtrl.EDownloadStatus.WMPPause
                 });
             if (updates.Contains(e.Status))
             {
@@ -557,11 +558,11 @@ namespace Welrano.RCPlugin.Venue
         /// </summary>
         private EPurchaseType Convert(CinemaNowCtrl.EPurchaseType purchaseType)
         {
-            if (purchaseType == CinemaNowCtrl.EPurchaseType.Buy)
+            if (purchaseType == CinemaNowCtrl.EPurchaseType.Purchase)
             {
                 return EPurchaseType.Buy;
             }
-            else if (purchaseType == CinemaNowCtrl.EPurchaseType.Rent)
+            else if (purchaseType == CinemaNowCtrl.EPurchaseType.Rental)
             {
                 return EPurchaseType.Rent;
             }
@@ -698,7 +699,7 @@ namespace Welrano.RCPlugin.Venue
             {
                 return;
             }
-            if (action == CinemaNowCtrl.Action.Add)
+            if (action == CinemaNowCtrl.Action.AddOrUpdate)
             {
                 Video video = FindByPassID(content.PassID);
                 if (video == null)
@@ -919,7 +920,6 @@ namespace Welrano.RCPlugin.Venue
                     Timer t = watchList[passID];
                     t.Stop();
                     t.Interval = interval;
-                    t.Tick += new EventHandler(UpdateExpire);
                     t.Start();
                 }
                 else

@@ -53,7 +53,10 @@ namespace Welrano.RCPlugin.Venue
             public void NavigateError(object pDisp, ref object url, ref object frame, ref object statusCode, ref bool cancel)
             {
                 // The casts require url and frame to arrive as strings and statusCode as an int.
-                parent.OnNavigateError(new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel));
+                // A handler's Cancel goes back to the browser.
+                WebBrowserNavigateErrorEventArgs args = new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel);
+                parent.OnNavigateError(args);
+                cancel = args.Cancel;
             }
         }
 

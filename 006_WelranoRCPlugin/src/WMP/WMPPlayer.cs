@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using RuleCheckFramework;
 using AxWMPLib;
 
 namespace Welrano.RCPlugin.WMP

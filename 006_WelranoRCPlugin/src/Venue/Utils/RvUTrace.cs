@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Security;
+using UTrace = Framework.UTrace;
 
 namespace Welrano.RCPlugin.Venue.Utils
 {

@@ -85,7 +85,7 @@ namespace Welrano.RxUI
             // This tick-based name is both the map key and the element's x:Name. Changing one
             // without the other breaks the tie between the markup and its Click handler.
             string linkName = "_hl_" + DateTime.Now.Ticks;
-            DialogWindow.HyperLinkEventMap.Add(linkName, handler);
+            Welrano.RCPlugin.Venue.MessageBox.HyperLinkEventMap.Add(linkName, handler);
 
             // The x prefix is declared on the element itself so the x:Name attribute resolves even
             // when this fragment is parsed on its own.

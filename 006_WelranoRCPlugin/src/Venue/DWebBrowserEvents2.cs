@@ -1,0 +1,16 @@
+using System.Runtime.InteropServices;
+
+namespace Welrano.RCPlugin.Venue
+{
+    /// <summary>
+    /// The web browser control's event interface, with the one event the program handles.
+    /// </summary>
+    [ComImport, Guid("34A715A0-6587-11D0-924A-0020AFC7AC4D")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface DWebBrowserEvents2
+    {
+        [DispId(271)]
+        void NavigateError([In, MarshalAs(UnmanagedType.IDispatch)] object pDisp, [In] ref object URL, [In] ref object frame, [In] ref object statusCode, [In, Out] ref bool cancel);
+    }
+}
