@@ -16,8 +16,8 @@ namespace Venue.Tests
     /// </summary>
     public class MediaManagerTests
     {
-        private static readonly EvbeTecCtrlStandIn Control = Start();
-        private static int nextPassId = 1000;
+        internal static readonly EvbeTecCtrlStandIn Control = Start();
+        internal static int nextPassId = 1000;
 
         private static EvbeTecCtrlStandIn Start()
         {
@@ -26,7 +26,7 @@ namespace Venue.Tests
             return control;
         }
 
-        private static void Pump(int milliseconds)
+        internal static void Pump(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < end)
@@ -37,14 +37,14 @@ namespace Venue.Tests
         }
 
         // A pass bought, fetched with GetNewDownloads and queued; returns its content id.
-        private static string Queue(int passId, long size)
+        internal static string Queue(int passId, long size)
         {
             Control.Purchase(passId, passId, 2, size, 48);
             Control.GetNewDownloads();
             return CinemaNowCtrl.VidoesInDownloadQueue.Last();
         }
 
-        private static string Download(int passId, long size)
+        internal static string Download(int passId, long size)
         {
             string id = Queue(passId, size);
             CinemaNowCtrl.StartDownloading(id);
