@@ -94,11 +94,19 @@ namespace Welrano.PluginFramework
             }
         }
 
+        // An assembly the application has loaded, or can load from its own folder, is used as it
+        // is, so the types of a plugin that the application also references exist only once.
         private static Assembly Load(string file)
         {
             AssemblyName name = AssemblyName.GetAssemblyName(file);
-            Assembly loaded = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => AssemblyName.ReferenceMatchesDefinition(name, a.GetName()));
-            return loaded ?? Assembly.LoadFrom(file);
+            try
+            {
+                return Assembly.Load(name);
+            }
+            catch (FileNotFoundException)
+            {
+                return Assembly.LoadFrom(file);
+            }
         }
 
         /// <summary>

@@ -14,10 +14,9 @@ using Framework;
 using Welrano.PluginFramework;
 using Welrano.RCPlugin.Venue;
 using Valletra.WPF.Windows;
-using Valletra.CentralService.RCNService;
-using Valletra.CentralService.Authentication;
 using ValletraCentralFx.Framework;
 using SettingsAndPrefs;
+using UTrace = Framework.UTrace;
 
 namespace RcApp
 {
@@ -69,6 +68,7 @@ namespace RcApp
             InitializeComponent();
 
             String language = Settings.Language;
+            PluginMgr.Current.Language = language;
             if (Application.Current.Resources.Contains("Language") == true)
                 Application.Current.Resources["Language"] = language;
             else
@@ -119,7 +119,7 @@ namespace RcApp
         /// Parse the command line
         /// </summary>
         /// <param name="args">Application arguments</param>
-        public void ParseCommandLine(params string[] args)
+        public override void ParseCommandLine(params string[] args)
         {
             UTrace.TraceOut.Info("Parse command line: {0}", String.Join(", ", args));
 
@@ -232,10 +232,15 @@ namespace RcApp
                 return;
             }
 
-            // The first command line starts the app; later ones reach a window that already exists
-            // and only run their command.
+            // The first command line starts the app and runs its command after the queued first
+            // task selection, which selects the library and the task asked for; later ones reach a
+            // window that already exists and only run their command.
             if (MainWindow == null)
+            {
                 StartApp();
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, new SelectTaskDelegate(ExecuteCommandFromCommandLine));
+                return;
+            }
 
             ExecuteCommandFromCommandLine();
         }
@@ -422,8 +427,8 @@ namespace RcApp
 
             Cursor cursor = Mouse.OverrideCursor;
             Mouse.OverrideCursor = Cursors.AppStarting;
-            // select UI from hitted index in the category store list
-            PluginMgr.Current.SelectTask(t);
+            // select the library, then the UI from hitted index in the category store list
+            ShowVenueUI(MainWindow as MainWindow);
 
             // we don't need to show the Store UI at this moment
             if (m_iViewMode == 1)
@@ -530,14 +535,14 @@ namespace RcApp
                 if (string.IsNullOrEmpty(verHierArr[0]))
                     return false;
                 
-                // en-US culture is fixed so that "." is the decimal mark whatever the user's
-                // locale.
-                float majorMinorVer = float.Parse(verHierArr[0], new System.Globalization.CultureInfo("en-US"));     // VV
+                // Major and minor are compared as whole numbers, so "1.10" is newer than "1.9".
+                int majorVer = int.Parse(verHierArr[0], System.Globalization.CultureInfo.InvariantCulture);     // VV
 
-                // With only one part, e.g. "2", the value is 2.0.
+                // With only one part, e.g. "2", the minor version is 0.
+                int minorVer = 0;
                 if ((verHierArr.Length > 1) && !string.IsNullOrEmpty(verHierArr[1]))
-                    majorMinorVer = float.Parse(verHierArr[0] + "." + verHierArr[1], new System.Globalization.CultureInfo("en-US"));
-                if (majorMinorVer < 1.9f)
+                    minorVer = int.Parse(verHierArr[1], System.Globalization.CultureInfo.InvariantCulture);
+                if (majorVer < 1 || (majorVer == 1 && minorVer < 9))
                     return false;
 
             }
@@ -770,6 +775,8 @@ namespace RcApp
             // Show plugins folder
             String strFolder = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             PluginMgr.Current.PluginDirectory = System.IO.Path.Combine(strFolder, "Plugins");
+            // The plugins reach the media manager through CinemaNowCtrl, so its control comes first.
+            CinemaNowCtrl.Init(new AlneVik.EvbeTecCtrlClass());
 
             PluginMgr.Current.FindPlugins();
         }

@@ -27,6 +27,7 @@ using Path = System.IO.Path;
 using File = System.IO.File;
 using AlneVik;
 using Microsoft.Win32;
+using UTrace = Framework.UTrace;
 
 namespace RcApp
 {
@@ -266,9 +267,9 @@ namespace RcApp
 
             // Due to MM will show the CD insert dialog when the control is not SilentMode.
             // So we set the SilentMode when CNMM is launched.
-            SettingsAndPrefs.EvbeTecCtrl.Control.SilentMode = true;
+            SettingsAndPrefs.CinemaNowCtrl.Control.SilentMode = true;
             // SilentMode is set again on every activation, not only at startup.
-            Activated += (sender, e) => { SettingsAndPrefs.EvbeTecCtrl.Control.SilentMode = true; };
+            Activated += (sender, e) => { SettingsAndPrefs.CinemaNowCtrl.Control.SilentMode = true; };
 
             // As VVS project has the similar issue, we monitor the desktop connect event.
             SystemEvents.SessionSwitch += (sender, e) =>
@@ -278,7 +279,7 @@ namespace RcApp
                 if (e.Reason == SessionSwitchReason.ConsoleConnect)
                 {
                     UTrace.TraceOut.Info("Current session reconnect to the console, now relaunch CNMM.");
-                    SettingsAndPrefs.EvbeTecCtrl.Control.LaunchMM(true);
+                    SettingsAndPrefs.CinemaNowCtrl.Control.LaunchMM(true);
                 }
             };
 
@@ -374,6 +375,7 @@ namespace RcApp
 
         private void bindPartnerBrand()
         {
+            this.SetResourceReference(Window.TitleProperty, "RcsAppTitle");
         }
 
         private void ShortCutCommand()
@@ -647,7 +649,7 @@ namespace RcApp
             }
 
             // prevent user close the CNMM, while it is downloading a movie in WMP mode.
-            if (!isTouchSmart && SettingsAndPrefs.EvbeTecCtrl.Control.IsDownloading())
+            if (!isTouchSmart && SettingsAndPrefs.CinemaNowCtrl.Control.IsDownloading())
             {
                 bool mmVisible = false;
                 foreach (Welrano.PluginFramework.TaskUI taskUI in pluginMgr.ActiveTaskUIList)
@@ -684,9 +686,9 @@ namespace RcApp
         protected override void OnClosed(EventArgs e)
         {
             // Any running download is stopped before the tasks are closed.
-            if (SettingsAndPrefs.EvbeTecCtrl.Control.IsDownloading())
+            if (SettingsAndPrefs.CinemaNowCtrl.Control.IsDownloading())
             {
-                SettingsAndPrefs.EvbeTecCtrl.Control.StopDownloading();
+                SettingsAndPrefs.CinemaNowCtrl.Control.StopDownloading();
             }
             foreach (System.Windows.UIElement obj in dialogOverlay.Children)
             {
@@ -723,7 +725,8 @@ namespace RcApp
         {
             base.OnSourceInitialized(e);
             
-           
+            // Messages from other programs, TouchSmart, flicks and gestures reach WndProc.
+            HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
 
         }
 

@@ -81,3 +81,46 @@ namespace hp.PSG.UI.Controls
         }
     }
 }
+
+namespace hp.PSG.UI.Controls
+{
+    /// <summary>
+    /// The state the TouchSmart shell puts an application in.
+    /// </summary>
+    public enum TouchSmartState
+    {
+        Normal,
+        Idle,
+        Minimized,
+    }
+
+    /// <summary>
+    /// The sizes of the TouchSmart shell's views, largest first.
+    /// </summary>
+    public enum InfoViewType
+    {
+        Large,
+        Wide,
+        Medium,
+        Small,
+    }
+
+    /// <summary>
+    /// A view size: the share of the screen's width and height a window needs to get it.
+    /// </summary>
+    public class InfoViewItem
+    {
+        public InfoViewItem(double wPercent, double hPercent, InfoViewType type)
+        {
+            WPercent = wPercent;
+            HPercent = hPercent;
+            Type = type;
+        }
+
+        public double WPercent { get; private set; }
+
+        public double HPercent { get; private set; }
+
+        public InfoViewType Type { get; private set; }
+    }
+}
