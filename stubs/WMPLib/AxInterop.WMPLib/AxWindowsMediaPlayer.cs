@@ -139,13 +139,18 @@ namespace AxWMPLib
             SetState(WMPPlayState.wmppsUndefined);
         }
 
+        // The stand-in has no state whose setting must wait for the end of initialization.
         public void BeginInit()
         {
+            Initializing = true;
         }
 
         public void EndInit()
         {
+            Initializing = false;
         }
+
+        internal bool Initializing { get; private set; }
 
         internal bool HasMedia { get { return media != null; } }
 
