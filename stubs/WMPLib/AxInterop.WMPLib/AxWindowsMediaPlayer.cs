@@ -139,18 +139,15 @@ namespace AxWMPLib
             SetState(WMPPlayState.wmppsUndefined);
         }
 
-        // The stand-in has no state whose setting must wait for the end of initialization.
         public void BeginInit()
         {
-            Initializing = true;
+            // The stand-in has no setting that must wait for the end of initialization.
         }
 
         public void EndInit()
         {
-            Initializing = false;
+            // Nothing was held back by BeginInit.
         }
-
-        internal bool Initializing { get; private set; }
 
         internal bool HasMedia { get { return media != null; } }
 
