@@ -68,6 +68,8 @@ namespace Welrano.RCPlugin.Venue
             this.TargetVideo = v;
             // TargetVideo must be non-null; GetMetas is called on it directly.
             this.SynopsisInfo = this.TargetVideo.GetMetas();
+            // The title's texts and box art are bound to the metadata.
+            this.LayoutRoot.DataContext = this.SynopsisInfo;
             // Suggestions from the previously shown video are dropped before the new query runs.
             this.RecommendedMovies.Clear();
             this.Visibility = Visibility.Visible;
