@@ -707,9 +707,10 @@ namespace RcApp
             //if user close MainWindow but CNMM is still running from stand along mode.
             var cnmmCtrl = new EvbeTecCtrlClass();
 
-            // The control app is shut down only when no process named "Venue" is running.
+            // The control app is shut down only when no other process named "Venue" is running;
+            // this process is one of those found.
             Process[] process = Process.GetProcessesByName("Venue");
-            if (process.Length == 0)
+            if (process.Length <= 1)
             {
                 cnmmCtrl.ShutdownApp(0);
             }
