@@ -259,7 +259,7 @@ namespace RcApp
 
             if (m_bShowOptions)
             {
-                PluginCommands.TutorialCommand.Execute(null, (TaskUI)this.Properties["LibraryTaskUI"]);
+                PluginCommands.TutorialCommand.Execute(null, MainWindow);
                 m_bShowOptions = false;
             }
 
@@ -367,6 +367,15 @@ namespace RcApp
                 return;
             }
 
+            // The media manager is checked before the plugins get its control.
+            if (StartEvbeTecMediaManager() == false)
+            {
+                PromptUserCNMMNotInstalled();
+                // in case not instantitated, we need to shutdown
+                Shutdown();
+                return;
+            }
+
             UTrace.TraceOut.Info("Init Plugins");
             InitializePlugins();
             PluginMgr.Current.StartupServices(StartupKind.Essentials);
@@ -380,14 +389,6 @@ namespace RcApp
             // dialog task, not the standalone window.
             if (!CheckEULA())
             {
-                // in case not instantitated, we need to shutdown
-                Shutdown();
-                return;
-            }
-            
-            if (StartEvbeTecMediaManager() == false)
-            {
-                PromptUserCNMMNotInstalled();
                 // in case not instantitated, we need to shutdown
                 Shutdown();
                 return;

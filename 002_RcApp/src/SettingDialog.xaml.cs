@@ -5,7 +5,8 @@ namespace RcApp
 {
     /// <summary>
     /// The options: the player's preferences (Preferences) and the media manager's settings
-    /// (CinemaNowSettings, shown only when they can be loaded). OK saves both through them.
+    /// (CinemaNowSettings, shown only when they can be loaded). OK saves both through them; any
+    /// other close reloads the saved ones.
     /// </summary>
     public partial class SettingDialog : Window
     {
@@ -26,9 +27,6 @@ namespace RcApp
             _VideoSizeMode.SelectedIndex = (int)prefs.PreferredVideoSizeMode;
             _ResumePlaybackMode.SelectedIndex = (int)prefs.ResumePlaybackMode;
             _DownloadMode.SelectedIndex = (int)prefs.DownloadMode;
-            _ShowToolTips.IsChecked = prefs.ShowToolTips;
-            _CheckForUpdateOnStartup.IsChecked = prefs.CheckForUpdateOnStartup;
-            _EnableErrorLog.IsChecked = prefs.EnableErrorLog;
             if (mediaManagerSettings)
             {
                 // The media manager keeps its folder with doubled backslashes.
@@ -55,9 +53,6 @@ namespace RcApp
             prefs.PreferredVideoSizeMode = (EnumVideoSizeMode)_VideoSizeMode.SelectedIndex;
             prefs.ResumePlaybackMode = (EnumResumePlaybackMode)_ResumePlaybackMode.SelectedIndex;
             prefs.DownloadMode = (EnumDownloadMode)_DownloadMode.SelectedIndex;
-            prefs.ShowToolTips = _ShowToolTips.IsChecked == true;
-            prefs.CheckForUpdateOnStartup = _CheckForUpdateOnStartup.IsChecked == true;
-            prefs.EnableErrorLog = _EnableErrorLog.IsChecked == true;
             prefs.Save();
             if (mediaManagerSettings)
             {
@@ -70,6 +65,18 @@ namespace RcApp
                 CinemaNowSettings.Save();
             }
             DialogResult = true;
+        }
+
+        // A close without OK keeps the saved options, also after Restore Defaults.
+        protected override void OnClosed(System.EventArgs e)
+        {
+            if (DialogResult != true)
+            {
+                Preferences.CurrentPreferences.Restore();
+                if (mediaManagerSettings)
+                    CinemaNowSettings.Load();
+            }
+            base.OnClosed(e);
         }
     }
 }
