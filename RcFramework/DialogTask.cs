@@ -16,7 +16,9 @@ namespace ValletraCentralFx.Framework
     /// A modal dialog inside the main window. ShowDialog asks the main window to host it
     /// (PluginCommands.ShowDialogCommand), waits in a nested dispatcher frame until its content
     /// executes EndDialogCommand or Close is called, has it removed
-    /// (PluginCommands.HideDialogCommand) and returns the result.
+    /// (PluginCommands.HideDialogCommand) and returns the result. Before the main window exists
+    /// it shows itself in a modal window of its own. Only a shown dialog takes EndDialogCommand;
+    /// in one that is not, the command goes on to the dialog around it.
     /// </summary>
     public class DialogTask : ContentControl
     {
@@ -34,10 +36,12 @@ namespace ValletraCentralFx.Framework
 
         private DispatcherFrame frame;
 
+        private Window window;
+
         public DialogTask()
         {
             SetResourceReference(StyleProperty, "DialogTask");
-            CommandBindings.Add(new CommandBinding(EndDialogCommand, OnEndDialog));
+            CommandBindings.Add(new CommandBinding(EndDialogCommand, OnEndDialog, (sender, e) => e.CanExecute = (frame != null || window != null)));
         }
 
         public string Title
@@ -60,6 +64,15 @@ namespace ValletraCentralFx.Framework
         public int ShowDialog()
         {
             DialogResult = 0;
+            if (Application.Current.MainWindow == null)
+            {
+                window = new Window { Content = this, Title = Title, SizeToContent = SizeToContent.WidthAndHeight, ResizeMode = ResizeMode.NoResize, WindowStartupLocation = WindowStartupLocation.CenterScreen };
+                window.Loaded += (sender, e) => SetFocus();
+                window.ShowDialog();
+                window.Content = null;
+                window = null;
+                return DialogResult;
+            }
             frame = new DispatcherFrame();
             PluginCommands.ShowDialogCommand.Execute(this, Application.Current.MainWindow);
             Dispatcher.BeginInvoke(DispatcherPriority.Input, new Action(SetFocus));
@@ -75,6 +88,8 @@ namespace ValletraCentralFx.Framework
                 frame.Continue = false;
                 frame = null;
             }
+            if (window != null)
+                window.Close();
         }
 
         /// <summary>

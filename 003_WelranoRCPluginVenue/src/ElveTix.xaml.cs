@@ -333,8 +333,10 @@ namespace Welrano.RCPlugin.Venue
 
         private void cmdFlick_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            Page page = _frame.Content as Page;
-            ValletraCentralFx.Framework.PluginCommands.FlickCommand.Execute(e.Parameter, page);
+            // Only the library page handles flicks; on another page the flick would come back here.
+            LibraryView page = _frame.Content as LibraryView;
+            if (page != null)
+                ValletraCentralFx.Framework.PluginCommands.FlickCommand.Execute(e.Parameter, page);
         }
 
         private void cmdQueryRecommend_Executed(object sender, ExecutedRoutedEventArgs e)
