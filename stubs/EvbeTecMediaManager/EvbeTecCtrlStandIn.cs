@@ -112,12 +112,13 @@ namespace EvbeTecMediaManager
             if (item.Downloaded < item.TargetSize)
                 return;
             active = null;
-            RaiseDownloadUpdate(item, DownloadComplete);
+            // The file is in the library before DownloadComplete, on which a copy to the device starts.
             queue.Remove(item);
             Raise(ListUpdate, DownloadQueue, Remove, item.ContentId);
             library.Add(item);
             Raise(ListUpdate, MyLibrary, AddOrUpdate, item.ContentId);
             RaiseContentUpdate(item);
+            RaiseDownloadUpdate(item, DownloadComplete);
         }
 
         public void ConnectDevice(string name, long freeKB)
@@ -372,7 +373,7 @@ namespace EvbeTecMediaManager
             premium.HasAlternate = true;
             AddToQueue(new Item { PassId = premium.PassId, TitleId = premium.TitleId, Device = Portable,
                 PurchaseType = premium.PurchaseType, TargetSize = premium.TargetSize,
-                ViewingPeriod = premium.ViewingPeriod, BrowseExpire = premium.BrowseExpire });
+                ViewingPeriod = premium.ViewingPeriod, PassExpire = premium.PassExpire, BrowseExpire = premium.BrowseExpire });
             return true;
         }
 

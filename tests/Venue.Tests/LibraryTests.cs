@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Xml.Linq;
 using SettingsAndPrefs;
 using Welrano.RCPlugin.Venue;
 using Xunit;
@@ -64,6 +66,15 @@ namespace Venue.Tests
 
             Assert.True(rental.Expired);
             Assert.False(rental.IsPlayable);
+        }
+
+        [Fact]
+        public void TheLibrarysTextsFormatWithTheirArguments()
+        {
+            // The texts the library passes to string.Format (device status, copy, download notices).
+            string texts = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VenuePlugin.Text_ENU.xaml");
+            foreach (XElement text in XDocument.Load(texts).Root.Elements())
+                string.Format(text.Value, 1.5, 2.5, 3);
         }
     }
 }

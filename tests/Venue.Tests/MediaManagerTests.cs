@@ -204,6 +204,49 @@ namespace Venue.Tests
         }
 
         [Fact]
+        public void ARentalsPortableFileIsCopiedToTheDeviceWhenItsDownloadCompletes()
+        {
+            int passId = nextPassId++;
+            Control.Purchase(passId, passId, 1, 4096, 24);
+            Control.GetNewDownloads();
+            string premium = CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            CinemaNowCtrl.StartDownloading(premium);
+            Control.Transfer(premium, 4096);
+            CinemaNowCtrl.Control.SaveFirstPlay(premium);
+            CinemaNowCtrl.Control.GetPortableByPass(passId.ToString());
+            string portable = CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            Control.ConnectDevice("Walkman", 4096);
+
+            // As SyncService does: the copy starts when the portable file's download completes.
+            var errors = new List<CinemaNowCtrl.ESynchError>();
+            CinemaNowCtrl.DownloadUpdateEventHandler onDownload = e =>
+            {
+                if (e.Status == CinemaNowCtrl.EDownloadStatus.DownloadComplete)
+                    CinemaNowCtrl.Control.SynchFileToDevice(e.ContentID, false);
+            };
+            CinemaNowCtrl.SyncErrorEvengHandler onError = (e, d) => errors.Add(e);
+            CinemaNowCtrl.DownloadUpdate += onDownload;
+            CinemaNowCtrl.SyncError += onError;
+            try
+            {
+                CinemaNowCtrl.StartDownloading(portable);
+                Control.Transfer(portable, 4096);
+            }
+            finally
+            {
+                CinemaNowCtrl.DownloadUpdate -= onDownload;
+                CinemaNowCtrl.SyncError -= onError;
+                Control.DisconnectDevice();
+            }
+
+            Assert.Equal(CinemaNowCtrl.ESynchError.SYNCH_ERR_SYNCH_COMPLETE, Assert.Single(errors));
+            CinemaNowCtrl.Content[] contents = CinemaNowCtrl.Contents.ToArray();
+            DateTime expiry = contents.Single(c => c.ContentID == premium).PassExpire;
+            Assert.NotEqual(DateTime.MaxValue, expiry);
+            Assert.Equal(expiry, contents.Single(c => c.ContentID == portable).PassExpire);
+        }
+
+        [Fact]
         public void AMalformedDownloadUpdateStringGivesZeroPercentOrFails()
         {
             var args = new CinemaNowCtrl.DownloadUpdateArgs("{5A0F5E1A-3D2B-4E7C-9A61-0B8D4F2E7A13}", "111,1,n/a,10,20,0");

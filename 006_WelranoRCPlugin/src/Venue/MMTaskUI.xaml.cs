@@ -160,6 +160,7 @@ namespace Welrano.RCPlugin.Venue
             movieList = new CollectionViewSource();
             movieList.Source = videos;
             _MovieList.ItemsSource = movieList.View;
+            BindNotices();
 
             Valletra.Venue.AuthenticationService.Instance.IsSignedInChanged += new Valletra.Venue.IsSignedInChangedEventHandler(OnIsSignedInChanged);
             OnIsSignedInChanged(null, new Valletra.Venue.IsSignedInChangedEventArgs(Valletra.Venue.AuthenticationService.Instance.IsSignedIn));
@@ -169,6 +170,23 @@ namespace Welrano.RCPlugin.Venue
             movieListFilterType = Preferences.CurrentPreferences.MovieListSortType;
             videos.Init();
             SortMoviesByPreference();
+        }
+
+        /// <summary>
+        /// The search's "no result" notice shows while a search finds nothing; the empty-library
+        /// panel while the library has no title and that notice is not shown.
+        /// </summary>
+        private void BindNotices()
+        {
+            MultiBinding noResult = new MultiBinding { Converter = new NoSearchResultVisiConverter() };
+            noResult.Bindings.Add(new Binding("Visibility") { Source = _SearchFilterItem });
+            noResult.Bindings.Add(new Binding("Items.IsEmpty") { Source = _MovieList });
+            _NoSearchResults.SetBinding(VisibilityProperty, noResult);
+
+            MultiBinding emptyLibrary = new MultiBinding { Converter = new EmptyCategoryVisibilityConverter() };
+            emptyLibrary.Bindings.Add(new Binding("HasItems") { Source = videos });
+            emptyLibrary.Bindings.Add(new Binding("Visibility") { Source = _NoSearchResults });
+            Grid_EmptyLib.SetBinding(VisibilityProperty, emptyLibrary);
         }
 
         private void DoLocalization()
@@ -841,6 +859,45 @@ namespace Welrano.RCPlugin.Venue
             return;
         }
 		
+        /// <summary>
+        /// Another program asks for a title (MainWindow.OnCopyData): its row is selected and shown.
+        /// </summary>
+        private void cmdSelectMovie_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            int index = FindMovieRow(((MovieInfoArgs)e.Parameter).MovieId);
+            if (index >= 0)
+            {
+                SelectMovie(index);
+                _MovieList.ScrollIntoView(_MovieList.Items[index]);
+            }
+        }
+
+        /// <summary>
+        /// Another program asks for a title to be downloaded and burned: its file's download starts
+        /// with burning.
+        /// </summary>
+        private void cmdDownloadAndBurn_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            string movieId = ((MovieInfoArgs)e.Parameter).MovieId;
+            if (FindMovieRow(movieId) >= 0)
+                SettingsAndPrefs.CinemaNowCtrl.Control.StartDownloading(movieId, 1);
+        }
+
+        /// <summary>
+        /// The row of the title one of whose files has the given ProviderMovieID; -1 when none has.
+        /// </summary>
+        private int FindMovieRow(string providerMovieID)
+        {
+            for (int i = 0; i < this._MovieList.Items.Count; i++)
+            {
+                Video video = (Video)this._MovieList.Items[i];
+                if ((video.Premium != null && video.Premium.ProviderMovieID == providerMovieID)
+                    || (video.Portable != null && video.Portable.ProviderMovieID == providerMovieID))
+                    return i;
+            }
+            return -1;
+        }
+
         private void OnClickSignInLink(object send, System.EventArgs e)
         {
             PluginMgr pm = PluginMgr.Current;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Threading;
 using ValletraCentralFx.Framework;
 using UTrace = Framework.UTrace;
 
@@ -15,7 +16,12 @@ namespace Welrano.RCPlugin.Venue
     {
         public delegate void ThumbnailReadyEventHandler(int titleID, string path);
 
+        /// <summary>
+        /// Raised on the dispatcher of the thread that created the cache.
+        /// </summary>
         public event ThumbnailReadyEventHandler ThumbnailReady;
+
+        private readonly Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
 
         private static string Folder
         {
@@ -42,7 +48,7 @@ namespace Welrano.RCPlugin.Venue
                     download.SavedFileName = titleID + ".jpg";
                     download.DoDownload();
                     if (ThumbnailReady != null)
-                        ThumbnailReady(titleID, localPath);
+                        dispatcher.BeginInvoke(new Action(() => ThumbnailReady(titleID, localPath)));
                 }
                 catch (Exception ex)
                 {
