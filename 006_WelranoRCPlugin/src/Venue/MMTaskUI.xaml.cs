@@ -779,13 +779,6 @@ namespace Welrano.RCPlugin.Venue
                 fullscreen = (Preferences.CurrentPreferences.PreferredVideoSizeMode == EnumVideoSizeMode.FullScreen);
             }
 
-            if (fullscreen)
-            {
-                // Full-screen playback turns off ShowTaskUIOnSelected, which tells the framework
-                // not to show the task UI when the player task is selected.
-                Application.Current.Properties["ShowTaskUIOnSelected"] = false;
-            }
-
             // The video is captured before the player task is selected, so later selection changes
             // cannot alter what is passed to Play.
             Video toPlay = this.CurrentVideo;

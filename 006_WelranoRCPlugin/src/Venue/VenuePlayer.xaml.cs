@@ -1553,7 +1553,9 @@ namespace Welrano.RCPlugin.Venue
 
                 updateControlState(currentStatus);
 
-                if (currentMovieType == MovieType.Premium) {
+                // The stopped file's GUID, not the type of a file opened after it, tells a premium
+                // title (trailers have none).
+                if (!string.IsNullOrEmpty(this.GUID)) {
                     // A last position of 0 means nothing worth resuming, so the stored entry is
                     // deleted rather than saved as 0.
                     if (lastPosition == 0) {

@@ -412,6 +412,11 @@ namespace Welrano.RCPlugin.WMP
         private void _player_MouseUpEvent(object sender, _WMPOCXEvents_MouseUpEvent e)
         {
             Framework.UTrace.TraceOut.Info("Enter MouseUp");
+            // The right button (nButton 2) opens the player's context menu.
+            if (e.nButton == 2)
+            {
+                _ContextMenuStrip.Show(Control.MousePosition);
+            }
             // The left button (nButton 1) after a Click toggles full screen. This only happens for
             // media with a positive duration.
             if ((bClicked == true) && (e.nButton == 1))
