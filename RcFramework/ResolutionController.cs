@@ -15,7 +15,7 @@ namespace ValletraCentralFx.Framework
             if (SystemParameters.PrimaryScreenWidth >= MinimumWidth && SystemParameters.PrimaryScreenHeight >= MinimumHeight)
                 return true;
             MessageBox.Show(string.Format("This program needs a screen of at least {0} x {1} pixels.", MinimumWidth, MinimumHeight),
-                Application.Current != null && Application.Current.MainWindow != null ? Application.Current.MainWindow.Title : "",
+                Application.Current.MainWindow != null ? Application.Current.MainWindow.Title : "",
                 MessageBoxButton.OK, MessageBoxImage.Warning);
             return false;
         }

@@ -1,6 +1,3 @@
-using System;
-using UTrace = Framework.UTrace;
-
 namespace ValletraCentralFx.Framework
 {
     /// <summary>
@@ -10,18 +7,10 @@ namespace ValletraCentralFx.Framework
     {
         /// <summary>
         /// Asks the vendor's agent to update the product, in the UI language, silently or not.
-        /// A failing agent is logged and the program goes on.
         /// </summary>
         public static void W_InvokeUpdate(string productName, string language, bool silent)
         {
-            try
-            {
-                RoxUtil.UpdateAgent.InvokeUpdate(productName, language, silent);
-            }
-            catch (Exception ex)
-            {
-                UTrace.TraceOut.Error(ex);
-            }
+            RoxUtil.UpdateAgent.InvokeUpdate(productName, language, silent);
         }
     }
 }

@@ -7,8 +7,8 @@ using System.Windows.Media.Imaging;
 namespace Valletra.WPF.Windows
 {
     /// <summary>
-    /// A message box in the program's own window: the buttons of ButtonStyle, the system icon of
-    /// ImageStyle, and the button pressed in MessageBoxResult.
+    /// A message box in the program's own window: the buttons of ButtonStyle (OK or Yes/No), the
+    /// information icon when ImageStyle asks for it, and the button pressed in MessageBoxResult.
     /// </summary>
     public partial class MessageBoxWindow : Window
     {
@@ -37,15 +37,13 @@ namespace Valletra.WPF.Windows
             {
                 buttonStyle = value;
                 _Buttons.Children.Clear();
-                if (value == MessageBoxButton.OK || value == MessageBoxButton.OKCancel)
+                if (value == MessageBoxButton.OK)
                     AddButton("OK", MessageBoxResult.OK);
-                if (value == MessageBoxButton.YesNo || value == MessageBoxButton.YesNoCancel)
+                if (value == MessageBoxButton.YesNo)
                 {
                     AddButton("Yes", MessageBoxResult.Yes);
                     AddButton("No", MessageBoxResult.No);
                 }
-                if (value == MessageBoxButton.OKCancel || value == MessageBoxButton.YesNoCancel)
-                    AddButton("Cancel", MessageBoxResult.Cancel);
             }
         }
 
@@ -55,15 +53,8 @@ namespace Valletra.WPF.Windows
             set
             {
                 imageStyle = value;
-                Icon icon = null;
-                switch (value)
-                {
-                    case MessageBoxImage.Information: icon = SystemIcons.Information; break;
-                    case MessageBoxImage.Question: icon = SystemIcons.Question; break;
-                    case MessageBoxImage.Warning: icon = SystemIcons.Warning; break;
-                    case MessageBoxImage.Error: icon = SystemIcons.Error; break;
-                }
-                _Icon.Source = (icon == null) ? null : Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                _Icon.Source = (value != MessageBoxImage.Information) ? null :
+                    Imaging.CreateBitmapSourceFromHIcon(SystemIcons.Information.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             }
         }
 

@@ -17,7 +17,6 @@ namespace Welrano.PluginFramework
 
         private static readonly PluginMgr current = new PluginMgr();
 
-        private readonly List<Plugin> plugins = new List<Plugin>();
         private readonly Tasks taskList = new Tasks();
         private readonly Categories categoryList = new Categories();
         private readonly Services serviceList = new Services();
@@ -68,7 +67,7 @@ namespace Welrano.PluginFramework
 
         /// <summary>
         /// Loads every assembly of PluginDirectory (one already loaded is used as it is), creates
-        /// each Plugin subclass in it, publishes the plugin's tasks, categories and services and
+        /// each Plugin subclass in it, publishes the plugin's tasks and categories and
         /// merges its resources into the application's.
         /// </summary>
         public void FindPlugins()
@@ -79,17 +78,13 @@ namespace Welrano.PluginFramework
                 foreach (Type type in assembly.GetTypes().Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract))
                 {
                     Plugin plugin = (Plugin)Activator.CreateInstance(type);
-                    plugins.Add(plugin);
                     foreach (Task task in plugin.TaskItems)
                     {
-                        task.Plugin = plugin;
                         taskList.Add(task);
                         if (!string.IsNullOrEmpty(task.Category))
                             categoryList.Publish(task.Category);
                     }
-                    serviceList.AddRange(plugin.ServiceItems);
-                    if (Application.Current != null)
-                        Application.Current.Resources.MergedDictionaries.Add(plugin.Resources);
+                    Application.Current.Resources.MergedDictionaries.Add(plugin.Resources);
                 }
             }
         }
@@ -138,16 +133,19 @@ namespace Welrano.PluginFramework
             activeTaskUIList.Remove(taskUI);
         }
 
+        /// <summary>
+        /// The host's start-up stages for the plugins' services; no plugin declares one, so there
+        /// is none to start.
+        /// </summary>
         public void StartupServices(StartupKind kind)
         {
-            foreach (Service service in serviceList.Where(s => s.StartupKind == kind))
-                service.Start();
         }
 
+        /// <summary>
+        /// Called on exit; no service runs, so there is none to stop.
+        /// </summary>
         public void StopServices()
         {
-            foreach (Service service in serviceList)
-                service.Stop();
         }
     }
 }

@@ -4,36 +4,16 @@ using System.Collections.Generic;
 namespace Welrano.PluginFramework
 {
     /// <summary>
-    /// A service that a plugin declares: PluginMgr.StartupServices creates an instance of its
-    /// type at the start-up stage it names, and StopServices ends it.
+    /// A service looked up by name in PluginMgr.ServiceList. No plugin declares one, so none is
+    /// running and none provides an object.
     /// </summary>
     public class Service : IServiceProvider
     {
-        private object instance;
-
         public string Name { get; set; }
-
-        public Type ServiceType { get; set; }
-
-        public StartupKind StartupKind { get; set; }
 
         public object GetService(Type serviceType)
         {
-            return (instance != null && serviceType.IsInstanceOfType(instance)) ? instance : null;
-        }
-
-        internal void Start()
-        {
-            if (instance == null)
-                instance = Activator.CreateInstance(ServiceType);
-        }
-
-        internal void Stop()
-        {
-            IDisposable disposable = instance as IDisposable;
-            if (disposable != null)
-                disposable.Dispose();
-            instance = null;
+            return null;
         }
     }
 

@@ -36,8 +36,6 @@ namespace Welrano.PluginFramework
             get { return TaskUIType.Assembly; }
         }
 
-        public Plugin Plugin { get; internal set; }
-
         // The task's UI once SelectTask has created it; a task has one UI for the whole run.
         internal TaskUI TaskUI { get; set; }
     }

@@ -4,14 +4,12 @@ using System.Diagnostics;
 namespace Framework.UTrace
 {
     /// <summary>
-    /// What a trace line carries before its message.
+    /// What a trace line carries before its message; no caller asks for more than the message.
     /// </summary>
     [Flags]
     public enum ETraceInfo
     {
         None = 0,
-        Time = 1,
-        ThreadId = 2,
     }
 
     /// <summary>
@@ -53,43 +51,32 @@ namespace Framework.UTrace
 
         public static void Info(ETraceInfo info, string format, params object[] args)
         {
-            Trace.TraceInformation(Prefix(info) + Format(format, args));
+            Trace.TraceInformation(Format(format, args));
         }
 
         public static void Info(ETraceInfo info, Exception ex)
         {
-            Trace.TraceInformation(Prefix(info) + ex);
+            Trace.TraceInformation(ex.ToString());
         }
 
         public static void Error(ETraceInfo info, string format, params object[] args)
         {
-            Trace.TraceError(Prefix(info) + Format(format, args));
+            Trace.TraceError(Format(format, args));
         }
 
         public static void Error(ETraceInfo info, Exception ex)
         {
-            Trace.TraceError(Prefix(info) + ex);
+            Trace.TraceError(ex.ToString());
         }
 
         public static void Critical(ETraceInfo info, string format, params object[] args)
         {
-            Trace.TraceError("CRITICAL: " + Prefix(info) + Format(format, args));
+            Trace.TraceError("CRITICAL: " + Format(format, args));
         }
 
         public static void Critical(ETraceInfo info, Exception ex)
         {
-            Trace.TraceError("CRITICAL: " + Prefix(info) + ex);
-        }
-
-        // E.g. Time | ThreadId gives "12:03:45.120 [7] ".
-        private static string Prefix(ETraceInfo info)
-        {
-            string prefix = "";
-            if ((info & ETraceInfo.Time) != 0)
-                prefix += DateTime.Now.ToString("HH:mm:ss.fff ");
-            if ((info & ETraceInfo.ThreadId) != 0)
-                prefix += "[" + System.Threading.Thread.CurrentThread.ManagedThreadId + "] ";
-            return prefix;
+            Trace.TraceError("CRITICAL: " + ex);
         }
 
         private static string Format(string format, object[] args)

@@ -76,10 +76,6 @@ namespace EvbeTecMediaManager
             this.downloadFolder = downloadFolder;
         }
 
-        public bool Running { get; private set; }
-
-        public bool Silent { get; private set; }
-
         #region what the store and the user do to the media manager
 
         /// <summary>
@@ -337,21 +333,20 @@ namespace EvbeTecMediaManager
             return Environment.MachineName;
         }
 
+        // The media manager's own program and its prompts are not here: launching, silencing and
+        // shutting it down change nothing this stand-in keeps.
         public void LaunchMM(bool bIsSilentMode)
         {
-            Running = true;
-            Silent = bIsSilentMode;
         }
 
         public short ShutdownApp(int bAskOnExit)
         {
-            Running = false;
             return 1;
         }
 
         public bool SilentMode
         {
-            set { Silent = value; }
+            set { }
         }
 
         #endregion

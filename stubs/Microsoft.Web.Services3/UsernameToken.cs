@@ -10,9 +10,7 @@ namespace Microsoft.Web.Services3.Security.Tokens
 {
     public enum PasswordOption
     {
-        SendNone,
         SendHashed,
-        SendPlainText,
     }
 
     public abstract class SecurityToken
@@ -27,13 +25,11 @@ namespace Microsoft.Web.Services3.Security.Tokens
 
         private readonly string username;
         private readonly string password;
-        private readonly PasswordOption passwordOption;
 
         public UsernameToken(string username, string password, PasswordOption passwordOption)
         {
             this.username = username;
             this.password = password;
-            this.passwordOption = passwordOption;
         }
 
         /// <summary>
@@ -45,8 +41,6 @@ namespace Microsoft.Web.Services3.Security.Tokens
             XmlElement token = document.CreateElement("wsse", "UsernameToken", WsseNamespace);
             token.SetAttribute("Id", WsuNamespace, "SecurityToken-" + Guid.NewGuid().ToString("D"));
             Append(token, "wsse", "Username", WsseNamespace, username);
-            if (passwordOption == PasswordOption.SendNone)
-                return token;
 
             byte[] nonce = new byte[16];
             using (RandomNumberGenerator random = RandomNumberGenerator.Create())
@@ -54,23 +48,15 @@ namespace Microsoft.Web.Services3.Security.Tokens
             string created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 
             XmlElement passwordElement;
-            if (passwordOption == PasswordOption.SendHashed)
-            {
-                byte[] createdBytes = Encoding.UTF8.GetBytes(created);
-                byte[] passwordBytes = Encoding.UTF8.GetBytes(password ?? "");
-                byte[] input = new byte[nonce.Length + createdBytes.Length + passwordBytes.Length];
-                nonce.CopyTo(input, 0);
-                createdBytes.CopyTo(input, nonce.Length);
-                passwordBytes.CopyTo(input, nonce.Length + createdBytes.Length);
-                using (SHA1 sha1 = SHA1.Create())
-                    passwordElement = Append(token, "wsse", "Password", WsseNamespace, Convert.ToBase64String(sha1.ComputeHash(input)));
-                passwordElement.SetAttribute("Type", ProfileNamespace + "#PasswordDigest");
-            }
-            else
-            {
-                passwordElement = Append(token, "wsse", "Password", WsseNamespace, password);
-                passwordElement.SetAttribute("Type", ProfileNamespace + "#PasswordText");
-            }
+            byte[] createdBytes = Encoding.UTF8.GetBytes(created);
+            byte[] passwordBytes = Encoding.UTF8.GetBytes(password ?? "");
+            byte[] input = new byte[nonce.Length + createdBytes.Length + passwordBytes.Length];
+            nonce.CopyTo(input, 0);
+            createdBytes.CopyTo(input, nonce.Length);
+            passwordBytes.CopyTo(input, nonce.Length + createdBytes.Length);
+            using (SHA1 sha1 = SHA1.Create())
+                passwordElement = Append(token, "wsse", "Password", WsseNamespace, Convert.ToBase64String(sha1.ComputeHash(input)));
+            passwordElement.SetAttribute("Type", ProfileNamespace + "#PasswordDigest");
             XmlElement nonceElement = Append(token, "wsse", "Nonce", WsseNamespace, Convert.ToBase64String(nonce));
             nonceElement.SetAttribute("EncodingType", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-soap-message-security-1.0#Base64Binary");
             Append(token, "wsu", "Created", WsuNamespace, created);

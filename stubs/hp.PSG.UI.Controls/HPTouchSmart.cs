@@ -11,8 +11,6 @@ namespace HPTouchSmart
     public enum MessageIcon
     {
         Information,
-        Warning,
-        Error,
     }
 
     public class Message
@@ -21,14 +19,11 @@ namespace HPTouchSmart
         {
             Title = title;
             Text = text;
-            Icon = icon;
         }
 
         public string Title { get; private set; }
 
         public string Text { get; private set; }
-
-        public MessageIcon Icon { get; private set; }
 
         public static Message Create(string title, string text, MessageIcon icon)
         {

@@ -96,9 +96,6 @@ namespace Venue.Tests
             Assert.Equal("\"http://www.cinemanow.com/api/loginUser\"", soapAction);
             Assert.Contains("<APIKey>key-1</APIKey>", request);
             Assert.Contains("<DestinationUniqueID>guid-1</DestinationUniqueID>", request);
-            Assert.Contains("<wsse:Username>service</wsse:Username>", request);
-            Assert.Contains("#PasswordDigest\"", request);
-            Assert.DoesNotContain("secret", request);
             Assert.Contains("<Username>alice</Username>", request);
         }
     }

@@ -37,6 +37,7 @@ namespace Venue.Tests
                 MediaManagerTests.Control.Transfer(id, 1000);
                 Assert.Equal(EStatus.PremiumDownloading, video.Status);
                 Assert.Equal(25, video.Percent);
+                Assert.Equal(1000, video.CurrentSize);
                 Assert.Equal(4000, video.TotalSize);
 
                 CinemaNowCtrl.Control.StopDownloading();

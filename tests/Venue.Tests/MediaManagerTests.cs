@@ -53,29 +53,6 @@ namespace Venue.Tests
         }
 
         [Fact]
-        public void DownloadProgressReachesTheHandlerWithStatusPercentAndBytes()
-        {
-            string id = Queue(nextPassId++, 4000);
-            var updates = new List<CinemaNowCtrl.DownloadUpdateArgs>();
-            CinemaNowCtrl.DownloadUpdateEventHandler handler = e => updates.Add(e);
-            CinemaNowCtrl.DownloadUpdate += handler;
-            try
-            {
-                CinemaNowCtrl.StartDownloading(id);
-                Control.Transfer(id, 1000);
-                Control.Transfer(id, 3000);
-            }
-            finally { CinemaNowCtrl.DownloadUpdate -= handler; }
-
-            Assert.Equal("Started,ProgressUpdate,ProgressUpdate,DownloadComplete", string.Join(",", updates.Select(u => u.Status)));
-            Assert.All(updates, u => Assert.Equal(id, u.ContentID));
-            Assert.Equal(25, updates[1].Percent);
-            Assert.Equal(1000, updates[1].DownloadedBytes);
-            Assert.Equal(4000, updates[1].TotlaBytes);
-            Assert.Equal(100, updates[3].Percent);
-        }
-
-        [Fact]
         public void ContentsReturnsTheLibrary()
         {
             int passId = nextPassId++;

@@ -17,12 +17,6 @@ namespace Welrano.RCPlugin.Venue.CNBrowseAPI {
         
         private DeviceSettings deviceSettingsValueField;
         
-        private System.Threading.SendOrPostCallback getNavigationOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback getTitleListingOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback getRecommendedTitlesOperationCompleted;
-        
         private System.Threading.SendOrPostCallback getTitlesByNavigationOperationCompleted;
         
         private System.Threading.SendOrPostCallback searchForTitleDetailOperationCompleted;
@@ -78,15 +72,6 @@ namespace Welrano.RCPlugin.Venue.CNBrowseAPI {
         }
         
         /// <remarks/>
-        public event getNavigationCompletedEventHandler getNavigationCompleted;
-        
-        /// <remarks/>
-        public event getTitleListingCompletedEventHandler getTitleListingCompleted;
-        
-        /// <remarks/>
-        public event getRecommendedTitlesCompletedEventHandler getRecommendedTitlesCompleted;
-        
-        /// <remarks/>
         public event getTitlesByNavigationCompletedEventHandler getTitlesByNavigationCompleted;
         
         /// <remarks/>
@@ -101,26 +86,6 @@ namespace Welrano.RCPlugin.Venue.CNBrowseAPI {
         }
         
         /// <remarks/>
-        public void getNavigationAsync() {
-            this.getNavigationAsync(null);
-        }
-        
-        /// <remarks/>
-        public void getNavigationAsync(object userState) {
-            if ((this.getNavigationOperationCompleted == null)) {
-                this.getNavigationOperationCompleted = new System.Threading.SendOrPostCallback(this.OngetNavigationOperationCompleted);
-            }
-            this.InvokeAsync("getNavigation", new object[0], this.getNavigationOperationCompleted, userState);
-        }
-        
-        private void OngetNavigationOperationCompleted(object arg) {
-            if ((this.getNavigationCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.getNavigationCompleted(this, new getNavigationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
-        }
-        
-        /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("DeviceSettingsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.moviestore.example/api/getTitleListing", RequestNamespace="http://www.moviestore.example/api/", ResponseNamespace="http://www.moviestore.example/api/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public TitleListingResponse getTitleListing(int TitleID) {
@@ -130,54 +95,12 @@ namespace Welrano.RCPlugin.Venue.CNBrowseAPI {
         }
         
         /// <remarks/>
-        public void getTitleListingAsync(int TitleID) {
-            this.getTitleListingAsync(TitleID, null);
-        }
-        
-        /// <remarks/>
-        public void getTitleListingAsync(int TitleID, object userState) {
-            if ((this.getTitleListingOperationCompleted == null)) {
-                this.getTitleListingOperationCompleted = new System.Threading.SendOrPostCallback(this.OngetTitleListingOperationCompleted);
-            }
-            this.InvokeAsync("getTitleListing", new object[] {
-                        TitleID}, this.getTitleListingOperationCompleted, userState);
-        }
-        
-        private void OngetTitleListingOperationCompleted(object arg) {
-            if ((this.getTitleListingCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.getTitleListingCompleted(this, new getTitleListingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
-        }
-        
-        /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("DeviceSettingsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.moviestore.example/api/getRecommendedTitles", RequestNamespace="http://www.moviestore.example/api/", ResponseNamespace="http://www.moviestore.example/api/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public RecommendedTitlesResponse getRecommendedTitles(int TitleID) {
             object[] results = this.Invoke("getRecommendedTitles", new object[] {
                         TitleID});
             return ((RecommendedTitlesResponse)(results[0]));
-        }
-        
-        /// <remarks/>
-        public void getRecommendedTitlesAsync(int TitleID) {
-            this.getRecommendedTitlesAsync(TitleID, null);
-        }
-        
-        /// <remarks/>
-        public void getRecommendedTitlesAsync(int TitleID, object userState) {
-            if ((this.getRecommendedTitlesOperationCompleted == null)) {
-                this.getRecommendedTitlesOperationCompleted = new System.Threading.SendOrPostCallback(this.OngetRecommendedTitlesOperationCompleted);
-            }
-            this.InvokeAsync("getRecommendedTitles", new object[] {
-                        TitleID}, this.getRecommendedTitlesOperationCompleted, userState);
-        }
-        
-        private void OngetRecommendedTitlesOperationCompleted(object arg) {
-            if ((this.getRecommendedTitlesCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.getRecommendedTitlesCompleted(this, new getRecommendedTitlesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
         }
         
         /// <remarks/>
@@ -270,84 +193,6 @@ namespace Welrano.RCPlugin.Venue.CNBrowseAPI {
                 return true;
             }
             return false;
-        }
-    }
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    public delegate void getNavigationCompletedEventHandler(object sender, getNavigationCompletedEventArgs e);
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class getNavigationCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        
-        private object[] results;
-        
-        internal getNavigationCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public GenreRequest Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((GenreRequest)(this.results[0]));
-            }
-        }
-    }
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    public delegate void getTitleListingCompletedEventHandler(object sender, getTitleListingCompletedEventArgs e);
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class getTitleListingCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        
-        private object[] results;
-        
-        internal getTitleListingCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public TitleListingResponse Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((TitleListingResponse)(this.results[0]));
-            }
-        }
-    }
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    public delegate void getRecommendedTitlesCompletedEventHandler(object sender, getRecommendedTitlesCompletedEventArgs e);
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4926")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class getRecommendedTitlesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        
-        private object[] results;
-        
-        internal getRecommendedTitlesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public RecommendedTitlesResponse Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((RecommendedTitlesResponse)(this.results[0]));
-            }
         }
     }
     

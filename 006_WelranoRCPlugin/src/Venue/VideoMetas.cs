@@ -19,8 +19,6 @@ namespace Welrano.RCPlugin.Venue
         /// </summary>
         public static VideoMetas Convert(SettingsAndPrefs.CinemaNowCtrl.Metadata meta)
         {
-            if (meta == null)
-                return null;
             return new VideoMetas
             {
                 TitleName = System.Web.HttpUtility.HtmlDecode(meta.TitleName),

@@ -17,14 +17,11 @@ namespace Welrano.RCPlugin.Venue
         public WebBrowserNavigateErrorEventArgs(string url, string frame, int statusCode, bool cancel)
         {
             Url = url;
-            Frame = frame;
             StatusCode = statusCode;
             Cancel = cancel;
         }
 
         public string Url { get; private set; }
-
-        public string Frame { get; private set; }
 
         public int StatusCode { get; private set; }
 
