@@ -45,18 +45,26 @@ namespace Venue.Tests
             Assert.False(StartWithSignIn(DateTime.Now.AddDays(-31)).IsSignedIn);
         }
 
-        [Fact]
-        public void TheProxySendsTheDeviceHeaderAndTheUsernameTokenAndReadsTheResponse()
+        // A listener on a free port of 127.0.0.1, for a test's own responder.
+        internal static HttpListener StartResponder(out int port)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            string request = null, soapAction = null;
             HttpListener responder = new HttpListener();
             responder.Prefixes.Add("http://127.0.0.1:" + port + "/");
             responder.Start();
+            return responder;
+        }
+
+        [Fact]
+        public void TheProxySendsTheDeviceHeaderAndTheUsernameTokenAndReadsTheResponse()
+        {
+            int port;
+            HttpListener responder = StartResponder(out port);
+            string request = null, soapAction = null;
             Thread server = new Thread(() =>
             {
                 HttpListenerContext context = responder.GetContext();

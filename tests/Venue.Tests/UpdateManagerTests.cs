@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using ValletraCentralFx.Framework;
@@ -14,14 +13,8 @@ namespace Venue.Tests
         [Fact]
         public void ANewerVersionIsOfferedOverTheVersionTheBuildStampsOnVenue()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            HttpListener responder = new HttpListener();
-            responder.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            responder.Start();
+            int port;
+            HttpListener responder = AuthenticationServiceTests.StartResponder(out port);
             Thread server = new Thread(() =>
             {
                 HttpListenerContext context = responder.GetContext();
