@@ -30,7 +30,8 @@ namespace Welrano.RCPlugin.Venue
 
         void TaskUI_Loaded(object sender, RoutedEventArgs e)
         {
-
+            if (_frame.Content != null && !(_frame.Content is SignInView))
+                _frame.Navigate(new SignInView());
         }
     }
 }
