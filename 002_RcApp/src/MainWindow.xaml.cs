@@ -103,7 +103,7 @@ namespace RcApp
         /// </summary>
         struct COPYDATASTRUCT
         {
-            public uint dwData;
+            public UIntPtr dwData;
 
             public Int32 cbData;
 
