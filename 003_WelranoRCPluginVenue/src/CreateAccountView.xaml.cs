@@ -212,7 +212,7 @@ namespace Welrano.RCPlugin.Venue
                     // The expiry is the month text followed by the year from its third character
                     // on, so a four-digit year contributes its last two digits. The country is
                     // always "USA".
-                    int errorCode = authService.SetUserBillingInfo(info.CCNumber, info.CCExpMonth + info.CCExpYear.Substring(2), info.CCName,
+                    int errorCode = authService.SetUserBillingInfo(info.CCNumber.Trim(), info.CCExpMonth + info.CCExpYear.Substring(2), info.CCName,
                         info.CCAddress, info.CCAddress2, info.CCCity, info.CCState, "USA", info.CCZip, info.EmailAddress);
 
                     // Success, go to success page...

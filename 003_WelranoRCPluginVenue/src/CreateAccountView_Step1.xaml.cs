@@ -162,7 +162,7 @@ namespace Welrano.RCPlugin.Venue
                 // Reached only after the address passed validation, so '@' is present. For example
                 // "name@host" gives "name". It is skipped when a username already exists, so
                 // returning to this step keeps an edited name.
-                info.Username = info.EmailAddress.Substring(0, info.EmailAddress.IndexOf('@'));
+                info.Username = info.EmailAddress.Trim().Substring(0, info.EmailAddress.Trim().IndexOf('@'));
                 info.NotifyPropertyChanged("Username");
             }
 

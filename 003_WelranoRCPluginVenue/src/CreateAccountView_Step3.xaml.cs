@@ -31,11 +31,13 @@ namespace Welrano.RCPlugin.Venue
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
+            // The years are added on the first Loaded only, so a page loaded again lists each
+            // year once.
+            this.Loaded -= new RoutedEventHandler(OnLoaded);
             // Populate the year with the next 14 years
             int currentYear = DateTime.Now.Year;
             // Expiry years run from the current year through thirteen years ahead; e.g. in 2030
-            // the list holds 2030 to 2043. Items are appended on every Loaded event, so a page
-            // loaded twice lists each year twice.
+            // the list holds 2030 to 2043.
             for (int i=0; i<14; i++)
             {
                 ComboBoxItem item = new ComboBoxItem();
@@ -187,9 +189,8 @@ namespace Welrano.RCPlugin.Venue
                 {
                     // Expiry is sent as month followed by the last two digits of the year; e.g.
                     // "07" and "2031" become "0731". Country is always sent as "USA", matching the
-                    // US-only ZIP check. The card number is sent untrimmed even though it was
-                    // validated after Trim.
-                    int resultCode = auths.SetUserBillingInfo(info.CCNumber, info.CCExpMonth + info.CCExpYear.Substring(2), info.CCName,
+                    // US-only ZIP check. The card number is sent as it was validated, after Trim.
+                    int resultCode = auths.SetUserBillingInfo(info.CCNumber.Trim(), info.CCExpMonth + info.CCExpYear.Substring(2), info.CCName,
                         info.CCAddress, info.CCAddress2, info.CCCity, info.CCState, "USA", info.CCZip, info.EmailAddress);
 
                     // Any nonzero result code is shown as one generic billing error under

@@ -328,6 +328,10 @@ namespace Welrano.RCPlugin.Venue
             catch (Exception E)
             {
                 UTrace.TraceOut.Error(E.Message);
+                MessageDialog.ShowMessage(TryFindResource("Store.Error_GeneralTitle") as string,
+                    TryFindResource("Store.Error_CannotContact") as string,
+                    TryFindResource("Store.Error_GeneralExplain") as string,
+                    TryFindResource("TextCommon.Ok") as string, null);
             }
         }
 
@@ -367,7 +371,7 @@ namespace Welrano.RCPlugin.Venue
                             // Box art URL example: prefix "abc" with size 137 gives
                             // .../boxart/137/abc137.jpg.
                             recommendedMovie.ThumbnailUri = String.Format("http://images.movie-store.example/images/boxart/{1}/{0}{1}.jpg", recommendation.Titles[nCurIndex].BoxArtPrefix, "137");
-                            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
+                            this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
                             {
                                 args.Recommendations.Add(recommendedMovie);
                             }));
@@ -384,9 +388,9 @@ namespace Welrano.RCPlugin.Venue
                             // are already in args.Recommendations.
                             if (newRelease.ResponseCode == (int)EvbeTecResponseCode.Succeeded)
                             {
-                                // nCurIndex counts every new release examined, even skipped
-                                // duplicates, so skipped titles still use up the 2 slots.
-                                for (int i = 0; i < newRelease.Titles.Length && nCurIndex < nMaxRecommendations; i++, nCurIndex++)
+                                // nCurIndex counts the titles added, so skipped duplicates and the
+                                // host movie leave their slot to the next new release.
+                                for (int i = 0; i < newRelease.Titles.Length && nCurIndex < nMaxRecommendations; i++)
                                 {
                                     bool bFoundDup = false;
                                     foreach (RecommendedMovieInfo movie in args.Recommendations)
@@ -405,10 +409,11 @@ namespace Welrano.RCPlugin.Venue
                                         RecommendedMovieInfo recommendedMovie = new RecommendedMovieInfo();
                                         recommendedMovie.TitleId = newRelease.Titles[i].TitleID;
                                         recommendedMovie.ThumbnailUri = String.Format("http://images.movie-store.example/images/boxart/{1}/{0}{1}.jpg", newRelease.Titles[i].BoxArtPrefix, "137");
-                                        this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
+                                        this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
                                         {
                                             args.Recommendations.Add(recommendedMovie);
                                         }));
+                                        nCurIndex++;
                                     }
                                 }
                             }
@@ -419,7 +424,7 @@ namespace Welrano.RCPlugin.Venue
                 {
                     UTrace.TraceOut.Info("An error occured: {0}", E.Message);
                 }
-                // This runs even after an exception, and it reads the collection from the worker
+                // This runs even after an exception; every add has already been made on the UI
                 // thread.
                 UTrace.TraceOut.Info(args.Recommendations.Count.ToString());
             });

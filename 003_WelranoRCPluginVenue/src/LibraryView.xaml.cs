@@ -309,8 +309,9 @@ namespace Welrano.RCPlugin.Venue
             }
             else if (_error_loading_store)
             {
+                // The flag stays set for the queued error handler, which shows the store error
+                // and clears it.
                 CategoryAndSearchGrid.Visibility = Visibility.Hidden;
-                _error_loading_store = false;
             }
             else // This branch is meant for page loads after navigating away from the page.
             {
@@ -376,7 +377,7 @@ namespace Welrano.RCPlugin.Venue
                     args.SearchInitiated = true;
                     _DataThread.RunWorkerAsync(args);
                 }
-                else if (!_categoryResultsAreLoaded)
+                else if (GenreID != -1 && !_categoryResultsAreLoaded)
                 {
                     _DataThread.RunWorkerAsync(args);
                 }
@@ -517,9 +518,10 @@ namespace Welrano.RCPlugin.Venue
         {
             _showRentalMoviesOnly = enabled;
             _searchTitleCount = 0;
+            _searchResultsAreLoaded = false;
 
             // Reloading touches controls, so it is queued on the dispatcher. The cached search
-            // count is reset so no stale search count survives the filter change.
+            // count and results are dropped so no stale search survives the filter change.
             Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 (DispatcherOperationCallback)delegate(object o)
                 {
@@ -793,8 +795,10 @@ namespace Welrano.RCPlugin.Venue
                 category = categoryList.Items.Add(comboBoxItem);
             }
 
-            categoryList.SelectedIndex = category;
+            // GenreID is set first, so the selection change finds the search category current
+            // and starts no second search.
             GenreID = _GenreID_Search;
+            categoryList.SelectedIndex = category;
         }
 
         private int FindSearchResultsCategory()
@@ -1383,7 +1387,13 @@ namespace Welrano.RCPlugin.Venue
                         {
                             if (_categoryTitleCount != e.Result.TotalItems)
                             {
-                                _categoryTitleCount = TitleCount = e.Result.TotalItems;
+                                // The dependency property is set on the UI thread.
+                                Dispatcher.Invoke(DispatcherPriority.Normal,
+                                    (DispatcherOperationCallback)delegate(object o)
+                                    {
+                                        _categoryTitleCount = TitleCount = e.Result.TotalItems;
+                                        return null;
+                                    }, null);
                             }
                         }
                         // Pages are 1-based: page 1 starts at 0, page 3 at (3 - 1) * 25 = 50.
@@ -1425,6 +1435,18 @@ namespace Welrano.RCPlugin.Venue
                             _titlesAdded = true;
                             _FetchDataBackground.Set();
                         }
+                    }
+                    else
+                    {
+                        // A failed response is reported as a failed request is; the error
+                        // handler's cancel also releases a waiting worker.
+                        if (!Thread.CurrentThread.IsBackground)
+                        {
+                            SetTitleInfoVisibility(false);
+                            SetActionBarSettings(Carousel.SelectedItem as MovieItem);
+                            ShowBusySpinner(false);
+                        }
+                        showErrorWindow(string.Empty);
                     }
                 } // End try
                 catch (Exception ex)
@@ -1507,7 +1529,13 @@ namespace Welrano.RCPlugin.Venue
                         {
                             if (_searchTitleCount != e.Result.TotalItems)
                             {
-                                _searchTitleCount = TitleCount = e.Result.TotalItems;
+                                // The dependency property is set on the UI thread.
+                                Dispatcher.Invoke(DispatcherPriority.Normal,
+                                    (DispatcherOperationCallback)delegate(object o)
+                                    {
+                                        _searchTitleCount = TitleCount = e.Result.TotalItems;
+                                        return null;
+                                    }, null);
                             }
                         }
 

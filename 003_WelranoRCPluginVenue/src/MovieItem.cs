@@ -45,7 +45,7 @@ namespace Welrano.RCPlugin.Venue
                 {
                     BitmapImage bi = new BitmapImage();
                     bi.BeginInit();
-                    bi.CacheOption = BitmapCacheOption.None;
+                    bi.CacheOption = BitmapCacheOption.OnLoad;
                     bi.UriSource = new Uri(cache.LocalThumbnailPath());
 
                     bi.EndInit();

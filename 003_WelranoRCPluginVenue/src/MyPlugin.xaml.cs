@@ -24,7 +24,7 @@ namespace Welrano.RCPlugin.Venue
             // ENU uses the texts already merged in.
             if (StringComparer.CurrentCultureIgnoreCase.Compare("ENU", Application.Current.Resources["Language"]) != 0)
             {
-                string loc = string.Format("/{0};component/Resources/Text_{1}.xaml", this.GetType().Assembly.FullName, Application.Current.Resources["Language"]);
+                string loc = string.Format("/{0};component/Resources/Text_{1}.xaml", this.GetType().Assembly.GetName().Name, Application.Current.Resources["Language"]);
 
                 try
                 {

@@ -37,12 +37,12 @@ namespace Welrano.RCPlugin.Venue
 
         public void SetThumbnail(MovieItem item)
         {
+            if (mTitle == null)
+                return;
+
             //We will only cache the thumbnail if cache folder is writable
             if (CommonUtility.CheckDirectoryWritable(localDir()))
             {
-                if (mTitle == null)
-                    return;
-
                 String localPath = LocalThumbnailPath();
                 try
                 {
@@ -84,7 +84,7 @@ namespace Welrano.RCPlugin.Venue
                 {
                     BitmapImage bi = new BitmapImage();
                     bi.BeginInit();
-                    bi.CacheOption = BitmapCacheOption.None;
+                    bi.CacheOption = BitmapCacheOption.OnLoad;
                     try
                     {
                         bi.UriSource = new Uri(url);

@@ -53,10 +53,10 @@ namespace Welrano.RCPlugin.Venue
             if (StringComparer.CurrentCultureIgnoreCase.Compare("ENU",
                 (String)Application.Current.Resources["Language"]) != 0)
             {
-                // For Language "DEU" this gives "/<assembly full
+                // For Language "DEU" this gives "/<assembly
                 // name>;component/Resources/Text_DEU.xaml".
                 string resUri = String.Format("/{0};component/Resources/Text_{1}.xaml",
-                    this.GetType().Assembly.FullName,
+                    this.GetType().Assembly.GetName().Name,
                     Application.Current.Resources["Language"]);
                 try
                 {
