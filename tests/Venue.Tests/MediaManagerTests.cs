@@ -119,6 +119,11 @@ namespace Venue.Tests
                 // A library removal is reported at once.
                 CinemaNowCtrl.Control.DeleteContent(completed);
                 Assert.Equal(new[] { deleted, completed }, removed);
+
+                // A library update with no queue removal before it has no timer to cancel.
+                var listUpdate = (Delegate)typeof(EvbeTecCtrlStandIn).GetField("ListUpdate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Control);
+                listUpdate.DynamicInvoke(2, 1, completed);
+                Assert.Equal(new[] { deleted, completed }, removed);
             }
             finally { CinemaNowCtrl.ContentUpdate -= handler; }
         }

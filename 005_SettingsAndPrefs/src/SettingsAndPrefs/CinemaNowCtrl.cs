@@ -572,9 +572,10 @@ namespace SettingsAndPrefs
 
         private static void RemoveWaitTimer(string contentId)
         {
-            // Throws KeyNotFoundException when no timer is pending for this id, e.g. a library add
-            // not preceded by a queue removal.
-            Timer timer = waitAddEventTimers[contentId];
+            // A library add not preceded by a queue removal has no timer pending.
+            Timer timer;
+            if (!waitAddEventTimers.TryGetValue(contentId, out timer))
+                return;
 
             timer.Stop();
             timer.Tick -= new EventHandler(WaitAddEventTimer_Tick);

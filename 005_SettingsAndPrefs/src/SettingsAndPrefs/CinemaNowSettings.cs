@@ -320,7 +320,8 @@ namespace SettingsAndPrefs
 			// Each entry separator is the ";" plus __a[" between entries, so the split yields
 			// A"]="1 and B"]="x.
 			string[] entries = strJavascript.Split(entrySeparators, StringSplitOptions.RemoveEmptyEntries);
-			CinemaNowSettings.dictionary = new Dictionary<string, string>();
+			// Read into a new dictionary that replaces the held one only when every entry is good.
+			Dictionary<string, string> read = new Dictionary<string, string>();
 			for (int i = 0; i < entries.Length; i++)
 			{
 				string entry = entries[i];
@@ -334,8 +335,9 @@ namespace SettingsAndPrefs
 				string value = entry.Substring(index + valueSeparator.Length, entry.Length - index - valueSeparator.Length);
 				// Add throws ArgumentException on a duplicate key, so the same key appearing twice
 				// fails the whole load.
-				CinemaNowSettings.dictionary.Add(key, value);
+				read.Add(key, value);
 			}
+			CinemaNowSettings.dictionary = read;
 			return true;
 		}
 

@@ -404,9 +404,7 @@ namespace SettingsAndPrefs
 			this.MuteOn = Settings.Registry.MuteOn == 1;
 			this.LastVolumeSetting = Settings.Registry.LastVolumeSetting;
 			this.RepeatOn = Settings.Registry.RepeatOn == 1;
-			// Copied as a raw int with no conversion, so whatever number is stored comes back
-			// unchanged.
-			this.ShowTouchGesturesInfoWarning = Settings.Registry.ShowTouchGesturesInfoWarning;
+			this.ShowTouchGesturesInfoWarning = Settings.Registry.ShowTouchGesturesInfoWarning == 1;
 			this.ShowNetbookBurnWarning = Settings.Registry.ShowNetbookBurnWarning == 1;
 			this.ShowCancelWhileFinalizeWarning = Settings.Registry.ShowCancelWhileFinalizeWarning == 1;
 			this.DownloadMode = (EnumDownloadMode)Settings.Registry.DownloadMode;
@@ -430,7 +428,7 @@ namespace SettingsAndPrefs
 			Settings.Registry.MuteOn = this.MuteOn ? 1 : 0;
 			Settings.Registry.LastVolumeSetting = this.LastVolumeSetting;
 			Settings.Registry.RepeatOn = this.RepeatOn ? 1 : 0;
-			Settings.Registry.ShowTouchGesturesInfoWarning = this.ShowTouchGesturesInfoWarning;
+			Settings.Registry.ShowTouchGesturesInfoWarning = this.ShowTouchGesturesInfoWarning ? 1 : 0;
 			Settings.Registry.ShowNetbookBurnWarning = this.ShowNetbookBurnWarning ? 1 : 0;
 			Settings.Registry.ShowCancelWhileFinalizeWarning = this.ShowCancelWhileFinalizeWarning ? 1 : 0;
 			Settings.Registry.DownloadMode = (int)this.DownloadMode;

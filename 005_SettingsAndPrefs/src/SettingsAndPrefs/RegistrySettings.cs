@@ -45,7 +45,7 @@ namespace SettingsAndPrefs
 		public int MuteOn { get { return this.GetInt("MuteOn", 0); } set { this.Set("MuteOn", value); } }
 		public int LastVolumeSetting { get { return this.GetInt("LastVolumeSetting", 50); } set { this.Set("LastVolumeSetting", value); } }
 		public int RepeatOn { get { return this.GetInt("RepeatOn", 0); } set { this.Set("RepeatOn", value); } }
-		public bool ShowTouchGesturesInfoWarning { get { return this.GetInt("ShowTouchGesturesInfoWarning", 1) != 0; } set { this.Set("ShowTouchGesturesInfoWarning", value ? 1 : 0); } }
+		public int ShowTouchGesturesInfoWarning { get { return this.GetInt("ShowTouchGesturesInfoWarning", 1); } set { this.Set("ShowTouchGesturesInfoWarning", value); } }
 		public int ShowNetbookBurnWarning { get { return this.GetInt("ShowNetbookBurnWarning", 1); } set { this.Set("ShowNetbookBurnWarning", value); } }
 		public int ShowCancelWhileFinalizeWarning { get { return this.GetInt("ShowCancelWhileFinalizeWarning", 1); } set { this.Set("ShowCancelWhileFinalizeWarning", value); } }
 		public int DownloadMode { get { return this.GetInt("DownloadMode", 0); } set { this.Set("DownloadMode", value); } }
