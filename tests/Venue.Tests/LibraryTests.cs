@@ -70,6 +70,13 @@ namespace Venue.Tests
         }
 
         [Fact]
+        public void TextBetweenTwoLinksOfAMessageIsWrappedInARun()
+        {
+            string link = TextFormatter.CreateHyperLink("here", "http://www.example.com/");
+            Assert.Equal(link + "<Run xml:space='preserve'> or </Run>" + link, TextFormatter.WrapInlines(link + " or " + link));
+        }
+
+        [Fact]
         public void TheLibrarysTextsFormatWithTheirArguments()
         {
             // The texts the library passes to string.Format (device status, copy, download notices).

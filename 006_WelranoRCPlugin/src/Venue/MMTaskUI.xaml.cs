@@ -826,7 +826,8 @@ namespace Welrano.RCPlugin.Venue
             for (int i = 0; i < this._MovieList.Items.Count; i++)
             {
                 Video video = this._MovieList.Items[i] as Video;
-                if (video != null)
+                // A row without a premium file has no path to compare.
+                if (video != null && video.Premium != null)
                 {
                     if (video.Premium.FileName.ToLower().Equals(args.MoviePath.ToLower()))
                     {

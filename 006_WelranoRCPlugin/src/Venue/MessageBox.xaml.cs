@@ -327,74 +327,76 @@ namespace Welrano.RCPlugin.Venue
 
         private delegate bool MessageBoxDelegate(string title, bool showCancel, string okBtnText, string cancelBtnText, bool showLogo, bool showOption, bool showCheckBox,
                                                  string checkBoxText, params string[] msgTexts);
+        private delegate bool MessageBoxDirectionDelegate(string title, bool showCancel, string okBtnText, string cancelBtnText, CancelButtonDirection cancelBtnDirection,
+                                                 bool isCancelButtonAsDefault, bool isCancelButtonAsCancel, bool showLogo, bool showOption, bool showCheckBox, string checkBoxText, params string[] msgTexts);
         public enum CancelButtonDirection{Default, Left, Right};
         public static bool ShowEx(string title, string okBtnText, params string[] msgTexts)
         {
             // On the dispatcher thread the dialog is shown directly; other callers are marshalled
             // onto the dispatcher at idle priority and the boxed result converted back to bool.
-            if (Dispatcher.CurrentDispatcher.CheckAccess())
+            if (Application.Current.Dispatcher.CheckAccess())
             {
                 return Show(title, false, okBtnText, string.Empty, false, false, false, string.Empty, msgTexts);
             }
             object[] args = new object[] { false, okBtnText, string.Empty, false, false, false, string.Empty, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
         public static bool ShowEx(string title, bool showCancel, string okBtnText, string cancelBtnText, params string[] msgTexts)
         {
-            if (Dispatcher.CurrentDispatcher.CheckAccess())
+            if (Application.Current.Dispatcher.CheckAccess())
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, false, false, false, string.Empty, msgTexts);
             }
             object[] args = new object[] { showCancel, okBtnText, cancelBtnText, false, false, false, string.Empty, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
         public static bool ShowEx(string title, CancelButtonDirection cancelBtnDirection, bool isCancelButtonAsDefault, bool isCancelButtonAsCancel, 
             bool showCancel, string okBtnText, string cancelBtnText, params string[] msgTexts)
         {
-            if (Dispatcher.CurrentDispatcher.CheckAccess())
+            if (Application.Current.Dispatcher.CheckAccess())
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, cancelBtnDirection, isCancelButtonAsDefault, isCancelButtonAsCancel, false, false, false, string.Empty, msgTexts);
             }
             object[] args = new object[] { showCancel, okBtnText, cancelBtnText, cancelBtnDirection, isCancelButtonAsDefault, isCancelButtonAsCancel, false, false, false, string.Empty, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDirectionDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
         public static bool ShowEx(string title, bool showCancel, string okBtnText, string cancelBtnText, bool showLogo, params string[] msgTexts)
         {
-            if( Dispatcher.CurrentDispatcher.CheckAccess() )
+            if( Application.Current.Dispatcher.CheckAccess() )
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, showLogo, false, false, string.Empty, msgTexts);
             }
             object[] args = new object[] { showCancel, okBtnText, cancelBtnText, showLogo, false, false, string.Empty, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
         public static bool ShowEx(string title, bool showCancel, string okBtnText, string cancelBtnText, bool showLogo, bool showOption, params string[] msgTexts)
         {
-            if( Dispatcher.CurrentDispatcher.CheckAccess() )
+            if( Application.Current.Dispatcher.CheckAccess() )
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, showLogo, showOption, false, string.Empty, msgTexts);
             }
             object[] args = new object[] { showCancel, okBtnText, cancelBtnText, showLogo, showOption, false, string.Empty, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
         public static bool ShowEx(string title, bool showCancel, string okBtnText, string cancelBtnText, bool showLogo, bool showOption, 
                              bool showCheckBox, string checkBoxText, params string[] msgTexts)
         {
-            if( Dispatcher.CurrentDispatcher.CheckAccess() )
+            if( Application.Current.Dispatcher.CheckAccess() )
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, showLogo, showOption, showCheckBox, checkBoxText, msgTexts);
             }
             object[] args = new object[] { showCancel, okBtnText, cancelBtnText, showLogo, showOption, showCheckBox, checkBoxText, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
             return Convert.ToBoolean(o);
         }
 
@@ -405,12 +407,18 @@ namespace Welrano.RCPlugin.Venue
             isChecked = false;
 
             // call out
-            if (Dispatcher.CurrentDispatcher.CheckAccess())
+            if (Application.Current.Dispatcher.CheckAccess())
             {
                 return Show(title, showCancel, okBtnText, cancelBtnText, showLogo, showOption, showCheckBox, checkBoxText, out isChecked, msgTexts);
             }
-            object[] args = new object[] { showCancel, okBtnText, cancelBtnText, showLogo, showOption, showCheckBox, checkBoxText, isChecked, msgTexts };
-            object o = Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new MessageBoxDelegate(Show), title, args);
+            // The check box state comes back through a local, as an out parameter can't be used
+            // in the marshalled call.
+            bool checkedOnDispatcher = false;
+            object o = Application.Current.Dispatcher.Invoke(DispatcherPriority.SystemIdle, (Func<bool>)delegate
+            {
+                return Show(title, showCancel, okBtnText, cancelBtnText, showLogo, showOption, showCheckBox, checkBoxText, out checkedOnDispatcher, msgTexts);
+            });
+            isChecked = checkedOnDispatcher;
             return Convert.ToBoolean(o);
         }
 

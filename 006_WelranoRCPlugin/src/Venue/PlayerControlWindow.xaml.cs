@@ -149,7 +149,7 @@ namespace Welrano.RCPlugin.Venue
             this._trailerPlayerControl.Volumn_Changed
                  += new TrailerPlayerControl.VolumnChanged(_playerControl_Volumn_Changed);
             // This subscribes to a static event, which keeps this window reachable for as long as
-            // VenuePlayer holds the handler; nothing in this class unsubscribes it.
+            // VenuePlayer holds the handler; OnClosed unsubscribes it.
             VenuePlayer.ControlStatus_Updated
                  += new VenuePlayer.UpdateControlStatus(VenuePlayer_ControlStatus_Updated);
             this._playerControl.VideoProgress_Changed
@@ -207,9 +207,24 @@ namespace Welrano.RCPlugin.Venue
         ~PlayerControlWindow()
         {
             // This runs on the finalizer thread, not the UI thread that owns hwndSource. It is
-            // reached only if the hook was added in Loaded.
+            // reached only if the hook was added in Loaded and the window was never closed.
             if (this.hwndSource != null)
                 this.hwndSource.RemoveHook(hook);
+        }
+
+        // 关闭时注销静态事件和遥控钩子
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            // A closed window no longer takes status updates, and its hook is removed on the UI
+            // thread that owns it, so the finalizer finds nothing left to remove.
+            VenuePlayer.ControlStatus_Updated
+                 -= new VenuePlayer.UpdateControlStatus(VenuePlayer_ControlStatus_Updated);
+            if (this.hwndSource != null)
+            {
+                this.hwndSource.RemoveHook(hook);
+                this.hwndSource = null;
+            }
         }
 
         // 取消窗口激活事件

@@ -181,7 +181,8 @@ namespace Welrano.RCPlugin.Venue
                         }
                         i++;
                     }
-                    checkPortableThread = null;
+                    // The field stays set until this thread ends, so a cancel still aborts it
+                    // while it starts the sync or the download below.
                     // Runs on the worker thread, so sync or download is started from there rather
                     // than from the dispatcher.
                     if (VideoToSync.Portable.DownloadStatus == EDownloadStatus.COMPLETE)
@@ -204,9 +205,10 @@ namespace Welrano.RCPlugin.Venue
             // Set first so that sync errors raised by the cancellation itself are ignored in
             // OnSyncError.
             bUserCancelFlag = true;
-            if (checkPortableThread != null && checkPortableThread.IsAlive)
+            Thread checkThread = checkPortableThread;
+            if (checkThread != null && checkThread.IsAlive)
             {
-                checkPortableThread.Abort();
+                checkThread.Abort();
                 checkPortableThread = null;
             }
 

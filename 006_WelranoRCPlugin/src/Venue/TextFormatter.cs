@@ -46,7 +46,7 @@ namespace Welrano.RCPlugin.Venue
         {
             // Matches an element with optional single-quoted attributes up to its first matching
             // closing tag. Matched elements are copied unchanged.
-            Regex reg = new Regex("<(?<tag>\\w+)\\s*(\\s+(.+='.+'))*>(.*?)</\\k<tag>>");
+            Regex reg = new Regex("<(?<tag>\\w+)\\s*(\\s+([^'>]+='[^']*'))*>(.*?)</\\k<tag>>");
             string strResult = "";
             MatchCollection mc = reg.Matches(str);
             int start = 0;

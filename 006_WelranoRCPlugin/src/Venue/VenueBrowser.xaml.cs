@@ -272,6 +272,9 @@ namespace Welrano.RCPlugin.Venue
         private void OnNavRefresh(object sender, RoutedEventArgs e)
         {
             String strURL = string.Empty;
+            // Before the first page is loaded there is nothing to refresh.
+            if (this._Browser.Url == null)
+                return;
             // While the offline page is displayed, refresh retries the last real address instead
             // of the error page; otherwise the current address is saved as LastUrl for a later
             // retry.
@@ -286,7 +289,11 @@ namespace Welrano.RCPlugin.Venue
             }
 
             // A fresh GUID query parameter makes every refresh a distinct request, bypassing
-            // cached copies, for example "a?x=1" becomes "a?x=1&welrano_qflix_venue=<guid>".
+            // cached copies, for example "a?x=1" becomes "a?x=1&welrano_qflix_venue=<guid>". The
+            // one a previous refresh appended, always last, is dropped first.
+            int previousTag = strURL.IndexOf("welrano_qflix_venue=");
+            if (previousTag > 0)
+                strURL = strURL.Substring(0, previousTag - 1);
             if (strURL.IndexOf("?") >= 0)
             {
                 strURL = strURL + "&welrano_qflix_venue=" + Guid.NewGuid();

@@ -628,8 +628,9 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private void cmdBindingActivate_Executed(object sender, ExecutedRoutedEventArgs e) {
-            // Each activation builds new commands and bindings, replacing the fields. This works
-            // only because deactivate removed the previous bindings from the main window.
+            // Each activation builds new commands and bindings, replacing the fields. The previous
+            // ones are removed first, as a deactivation in full screen leaves them on the main window.
+            unbindShortCutCommand();
             bindShortCutCommand();
             hookPlayerFlicks();
             _VideoArea.Visibility = Visibility.Visible;
@@ -1207,12 +1208,12 @@ namespace Welrano.RCPlugin.Venue
                 }
                 catch (COMException ex) {
                     UTrace.TraceOut.Error(ex);
+                    // Without the volume control the mute state can't be read, so it stays as it is.
+                    return;
                 }
             }
 
             bool newMuteValue = false;
-            // If the VolumeControl constructor threw a COMException above, volumeControl is still
-            // null when it is read here.
             if (volumeControl.bMute) {
                 rxPlayerCtrl.rxPlayer.mute_off();
                 newMuteValue = false;
@@ -1486,6 +1487,7 @@ namespace Welrano.RCPlugin.Venue
                     Process indivProcess = Process.Start(startInfo);
                     //Wait indiv completion
                     indivProcess.WaitForExit();
+                    indivProcess.Dispose();
                 }));
             }
             catch (System.ComponentModel.Win32Exception ex) {

@@ -76,6 +76,8 @@ namespace Welrano.RCPlugin.Venue
         {
             UninitCloudLibrary();
             StopWatchExpire();
+            CinemaNowCtrl.ContentUpdate -= new CinemaNowCtrl.ContentUpdateEventHanlder(CinemaNowCtrl_ContentUpdate);
+            CinemaNowCtrl.DownloadUpdate -= new CinemaNowCtrl.DownloadUpdateEventHandler(CinemaNowCtrl_DownloadUpdate);
         }
 
         private Video FindByPassID(int passID)
@@ -230,9 +232,11 @@ namespace Welrano.RCPlugin.Venue
 
         private void UninitCloudLibrary()
         {
+            AuthenticationService.Instance.IsSignedInChanged -= new IsSignedInChangedEventHandler(AuthenticationService_IsSignedInChanged);
             if (AuthenticationService.Instance.IsSignedIn)
             {
-                AuthenticationService.Instance.StopRefreshVideoList();
+                // Stops the refresh, its timer and the list handlers that sign-in started.
+                StopCloudLibrary();
             }
         }
 
@@ -300,6 +304,7 @@ namespace Welrano.RCPlugin.Venue
                 timerRefreshVideoList = null;
             }
             AuthenticationService.Instance.StopRefreshVideoList();
+            AuthenticationService.Instance.MyVideosRefreshed -= new AuthenticationService.MyVideosRefreshedEventHandler(CloudLibraryService_MyVideosRefreshed);
             if (cache != null)
             {
                 cache.ListChanged -= new VideoListCache.ListChangedEventHandler(VideoListCache_ListChanged);
@@ -396,6 +401,9 @@ namespace Welrano.RCPlugin.Venue
             dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 new DispatcherOperationCallback(delegate(object param)
                 {
+                    // An update queued before a sign-out belongs to the stopped cloud library.
+                    if (cache == null)
+                        return null;
                     // On the first update, VideoListUpdateBegin is not raised again, because
                     // StartCloudLibrary already raised it before the first refresh.
                     if (cache.UpdateCount != 1 && VideoListUpdateBegin != null)
@@ -767,7 +775,9 @@ namespace Welrano.RCPlugin.Venue
                             break;
                     }
                     Video video = FindByPassID(content.PassID);
-                    video.DownloadUpdate(content.ContentID, status, percent);
+                    // The row may have been removed before this ran.
+                    if (video != null)
+                        video.DownloadUpdate(content.ContentID, status, percent);
 
                     return null;
                 }), null);

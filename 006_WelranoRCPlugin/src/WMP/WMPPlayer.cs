@@ -9,6 +9,7 @@ namespace Welrano.RCPlugin.WMP
 
         private AxWMPLib.AxWindowsMediaPlayer _player;
         private IPlayerSettings _settings;
+        private AxWMPLib._WMPOCXEvents_PlayStateChangeEventHandler _playStateChange;
 
         #endregion 
 
@@ -43,12 +44,12 @@ namespace Welrano.RCPlugin.WMP
         public event PlayStateChangedEventHandler PlayStateChanged;
 
         /// <summary>
-        /// Called from both the constructor and attachWMP, so attaching the same control again adds
-        /// a second handler and raises PlayStateChanged twice per change.
+        /// Called from both the constructor and attachWMP; the handler is kept so that attachWMP
+        /// can remove it from a control it replaces.
         /// </summary>
         void register_event()
         {
-            _player.PlayStateChange += (o, e) =>//对事件进行封装
+            _playStateChange = (o, e) =>//对事件进行封装
             {
                  PlayStateChangedEventArgs args = new PlayStateChangedEventArgs(e.newState);
                 // Leaves full screen when playback stops so the user is not left on a blank
@@ -61,6 +62,7 @@ namespace Welrano.RCPlugin.WMP
                 if (handler != null)
                     handler(o, args);
             };
+            _player.PlayStateChange += _playStateChange;
         }
          /// <summary>
         /// 关闭
@@ -315,19 +317,19 @@ namespace Welrano.RCPlugin.WMP
         /// <param name="player"></param>
         public void attachWMP(AxWMPLib.AxWindowsMediaPlayer player)
         {
-            // Passing null detaches the control; the old settings object is kept and still wraps
-            // the previous control.
+            // The control already attached keeps its one handler.
+            if (player == _player)
+                return;
+            // Passing null detaches the control; a replaced control no longer raises events here.
+            if (_player != null)
+                _player.PlayStateChange -= _playStateChange;
             _player = player;
          
             if (_player != null)
             {
-                // Settings are only created on first attach, so a later control keeps settings
-                // built for the first one.
-                if (_settings == null)
-                {
-                    //settings init
-                    _settings = new PlayerSettings(_player);
-                }
+                // Settings are created for each control attached, so they act on the control in use.
+                //settings init
+                _settings = new PlayerSettings(_player);
                 register_event();
             }
         }

@@ -26,11 +26,12 @@ namespace Welrano.RCPlugin.Venue.RxPlayer
     public enum EDeviceState : uint
     {
         DEVICE_STATE_ACTIVE = 0x00000001,
-        DEVICE_STATE_UNPLUGGED = 0x00000002,
+        DEVICE_STATE_UNPLUGGED = 0x00000008,
         DEVICE_STATE_NOTPRESENT = 0x00000004,
         /// <summary>
-        /// The mask is the OR of the three states: 1 | 2 | 4 = 7.
+        /// The mask is the OR of every state the audio API reports, disabled (2) among them:
+        /// 1 | 2 | 4 | 8 = 15.
         /// </summary>
-        DEVICE_STATEMASK_ALL = 0x00000007,
+        DEVICE_STATEMASK_ALL = 0x0000000F,
     }
 }

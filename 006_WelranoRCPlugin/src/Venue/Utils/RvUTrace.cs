@@ -98,6 +98,15 @@ namespace Welrano.RCPlugin.Venue.Utils
             {
                 UTrace.TraceOut.Error(ex);
             }
+            catch (ArgumentException ex)
+            {
+                // An empty path or one with invalid characters.
+                UTrace.TraceOut.Error(ex);
+            }
+            catch (NotSupportedException ex)
+            {
+                UTrace.TraceOut.Error(ex);
+            }
             catch (DirectoryNotFoundException ex)
             {
                 UTrace.TraceOut.Error(ex);

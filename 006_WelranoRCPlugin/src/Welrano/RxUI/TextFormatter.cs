@@ -82,9 +82,9 @@ namespace Welrano.RxUI
         /// <returns>Formatted text with HTML encoding</returns>
         public static string CreateHyperLink(string linkDescript, string url, RoutedEventHandler handler)
         {
-            // This tick-based name is both the map key and the element's x:Name. Changing one
+            // This unique name is both the map key and the element's x:Name. Changing one
             // without the other breaks the tie between the markup and its Click handler.
-            string linkName = "_hl_" + DateTime.Now.Ticks;
+            string linkName = "_hl_" + Guid.NewGuid().ToString("N");
             Welrano.RCPlugin.Venue.MessageBox.HyperLinkEventMap.Add(linkName, handler);
 
             // The x prefix is declared on the element itself so the x:Name attribute resolves even
@@ -109,7 +109,7 @@ namespace Welrano.RxUI
             // shortest content up to a closing tag of the same name, via the named backreference.
             // For "Hi <Bold>there</Bold>!" the output is Run("Hi "), then the Bold element, then
             // Run("!").
-            Regex r = new Regex(@"<(?<tag>\w+)\s*(\s+(.+='.+'))*>(.*?)</\k<tag>>");
+            Regex r = new Regex(@"<(?<tag>\w+)\s*(\s+([^'>]+='[^']*'))*>(.*?)</\k<tag>>");
 
             string val = "";
             MatchCollection matches = r.Matches(str);
