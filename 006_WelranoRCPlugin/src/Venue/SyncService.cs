@@ -205,10 +205,9 @@ namespace Welrano.RCPlugin.Venue
             // Set first so that sync errors raised by the cancellation itself are ignored in
             // OnSyncError.
             bUserCancelFlag = true;
-            Thread checkThread = checkPortableThread;
-            if (checkThread != null && checkThread.IsAlive)
+            if (checkPortableThread != null && checkPortableThread.IsAlive)
             {
-                checkThread.Abort();
+                checkPortableThread.Abort();
                 checkPortableThread = null;
             }
 
