@@ -482,8 +482,7 @@ namespace RcApp
 
         private void ShowVenueUI(MainWindow main)
         {
-            Task task = null;
-            task = PluginMgr.Current.TaskList[activeTaskId];
+            Task task = PluginMgr.Current.TaskList[activeTaskId];
 
             if (task == null)
                 return;
@@ -672,7 +671,7 @@ namespace RcApp
             // Only a SilentUpdate value of exactly 1 makes the update silent.
             int silentUpdateFlag = Settings.Registry.SilentUpdate;
 
-            RoxUtilWrapper.W_InvokeUpdate(m_productName, PluginMgr.Current.Language, silentUpdateFlag == 1 ? true : false);
+            RoxUtilWrapper.W_InvokeUpdate(m_productName, PluginMgr.Current.Language, silentUpdateFlag == 1);
         }
 
         private void RunCustomUpdate()
@@ -702,8 +701,8 @@ namespace RcApp
 
             // The current product version is passed as the version to compare against the update
             // server.
-            String TLA = info.ProductVersion;
-            updateMgr = new ValletraCentralFx.Framework.UpdateManager(updateURL, TLA, directoryPath);
+            String productVersion = info.ProductVersion;
+            updateMgr = new ValletraCentralFx.Framework.UpdateManager(updateURL, productVersion, directoryPath);
             if (updateMgr.NeedUpdate())
             {
                 // The update page is queued at Send priority so it runs ahead of the
@@ -764,10 +763,7 @@ namespace RcApp
         {
             // The value is negative when the saved date is in the future, and that also counts as
             // inside the delay.
-            System.TimeSpan nowTimeSpan = new TimeSpan(DateTime.Now.Ticks);
-            System.TimeSpan remindTimeSpan = new TimeSpan(remindDate.Ticks);
-            System.TimeSpan subTimeSpan = nowTimeSpan.Subtract(remindTimeSpan);
-            return subTimeSpan.TotalDays;
+            return DateTime.Now.Subtract(remindDate).TotalDays;
         }
 
 
@@ -842,8 +838,6 @@ namespace RcApp
                     }
                 }
 
-                IReadOnlySettings readOnlySettings = ReadOnlySettings;
-                
                 // Set access to plugins
                 PluginMgr.Current.ReadOnlySettings.Add("RcAppSettings",this.ReadOnlySettings);                
             }
@@ -856,10 +850,7 @@ namespace RcApp
         {
             get
             {
-                ReadOnlySettings readOnlySettings = new ReadOnlySettings();
-                IReadOnlySettings ro = readOnlySettings as IReadOnlySettings;
-
-                return ro;
+                return new ReadOnlySettings();
             }
         }
 
@@ -876,9 +867,7 @@ namespace RcApp
         {
             String csRegPath = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\" + csExeName;
             bool bInstalled = false;
-            RegistryKey pKey = null;
-
-            pKey = Registry.LocalMachine.OpenSubKey(csRegPath);
+            RegistryKey pKey = Registry.LocalMachine.OpenSubKey(csRegPath);
             if (pKey != null)
             {
                 // The App Paths "Path" value is joined to the exe name with no separator, so it

@@ -25,8 +25,6 @@ using System.Windows.Threading;
 using Framework;
 using Path = System.IO.Path;
 using File = System.IO.File;
-using AlneVik;
-using Microsoft.Win32;
 using UTrace = Framework.UTrace;
 
 namespace RcApp
@@ -629,7 +627,7 @@ namespace RcApp
                 if (playerTaskUI != null)
                 {
                     Type playerType = playerTaskUI.GetType();
-                    Object returnValue = playerType.InvokeMember(
+                    playerType.InvokeMember(
                               "Stop", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance
                               | BindingFlags.InvokeMethod | BindingFlags.DeclaredOnly, null, playerTaskUI, null);
                 }
@@ -810,11 +808,8 @@ namespace RcApp
                                 UTrace.TraceOut.Critical("Gesture couldn't be registered.");
                         }
 
-                        GESTUREINFO GestureInfo = new GESTUREINFO();
-                        
-                            GestureInfo = new GESTUREINFO();
-                            GestureInfo.cbSize = (uint)Marshal.SizeOf(typeof(GESTUREINFO));
-                            GESTUREINFO gi = GestureInfo;
+                            GESTUREINFO gi = new GESTUREINFO();
+                            gi.cbSize = (uint)Marshal.SizeOf(typeof(GESTUREINFO));
 
                             bool success = GestureHandler.GetGestureInfo(lParam, ref gi);
 
@@ -834,8 +829,7 @@ namespace RcApp
        
         private IntPtr OnGetMinMaxInfo(IntPtr hwnd, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            IntPtr RetVal = IntPtr.Zero;
-             return RetVal;
+            return IntPtr.Zero;
         }
 
         private void OnTitlebarDoubleClicked(object sender, MouseButtonEventArgs e)
@@ -853,9 +847,7 @@ namespace RcApp
         /// </summary>
         private Welrano.PluginFramework.TaskUI SelectTask(String taskID)
         {
-            Welrano.PluginFramework.Task task = null;
-
-            task = Welrano.PluginFramework.PluginMgr.Current.TaskList[taskID];
+            Welrano.PluginFramework.Task task = Welrano.PluginFramework.PluginMgr.Current.TaskList[taskID];
 
             if (task == null)
             {
@@ -1058,8 +1050,7 @@ namespace RcApp
         {
             System.Windows.Forms.Control ctl = new System.Windows.Forms.Control();
             System.Windows.Forms.HelpNavigator HelpMode = HelpIndex != null ? System.Windows.Forms.HelpNavigator.TopicId : System.Windows.Forms.HelpNavigator.TableOfContents;
-            System.Windows.Forms.Help.ShowHelp(ctl, (String)Application.Current.Properties["HelpFilePath"], HelpMode, HelpIndex != null ? HelpIndex : null);
-            ctl = null;
+            System.Windows.Forms.Help.ShowHelp(ctl, (String)Application.Current.Properties["HelpFilePath"], HelpMode, HelpIndex);
         }
 
         private void DisableRightButtonClick(object sender, MouseButtonEventArgs e)
@@ -1235,12 +1226,12 @@ namespace RcApp
             // Anything that passes no entry becomes Small.
             array = new InfoViewItem[]
                 {
-                    new InfoViewItem((double)0.9, (double)0.85, InfoViewType.Large),
-                    new InfoViewItem((double)0.67, (double)0.6, InfoViewType.Wide),
-                    new InfoViewItem((double)0.30, (double)0.56, InfoViewType.Medium),
+                    new InfoViewItem(0.9, 0.85, InfoViewType.Large),
+                    new InfoViewItem(0.67, 0.6, InfoViewType.Wide),
+                    new InfoViewItem(0.30, 0.56, InfoViewType.Medium),
                 };
 
-            UTrace.TraceOut.Info("InitInfoViewSettings: viewWidescreen.Child = viewLarge", new object[0]);
+            UTrace.TraceOut.Info("InitInfoViewSettings: viewWidescreen.Child = viewLarge");
 
             // A WPF element can have only one parent, so viewLarge must be removed from the root
             // grid before it becomes the Viewbox child.
@@ -1358,7 +1349,7 @@ namespace RcApp
             if (playerTaskUI != null)
             {
                 Type playerType = playerTaskUI.GetType();
-                Object memberValue = playerType.InvokeMember(
+                playerType.InvokeMember(
                           method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance
                           | BindingFlags.InvokeMethod | BindingFlags.DeclaredOnly, null, playerTaskUI, null);
             }
