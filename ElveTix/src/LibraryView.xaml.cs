@@ -372,12 +372,12 @@ namespace Welrano.RCPlugin.Venue
                 args.GenreID = GenreID;
                 args.Resuming = true;
 
-                if (GenreID == -1 && !_searchResultsAreLoaded)
+                if (GenreID == _GenreID_Search && !_searchResultsAreLoaded)
                 {
                     args.SearchInitiated = true;
                     _DataThread.RunWorkerAsync(args);
                 }
-                else if (GenreID != -1 && !_categoryResultsAreLoaded)
+                else if (GenreID != _GenreID_Search && !_categoryResultsAreLoaded)
                 {
                     _DataThread.RunWorkerAsync(args);
                 }

@@ -219,13 +219,12 @@ namespace Welrano.RCPlugin.Venue
         //Helpers
         public TaskUI SelectTask(String taskID)
         {
-            Task playerTask = null;
             // The task ID must be present in the task list; a null entry makes this return null
             // and nothing is selected.
-            playerTask = PluginMgr.Current.TaskList[taskID];
-            if (null != playerTask)
+            Task task = PluginMgr.Current.TaskList[taskID];
+            if (null != task)
             {
-                return PluginMgr.Current.SelectTask(playerTask);
+                return PluginMgr.Current.SelectTask(task);
             }
             return null;
         }
@@ -320,7 +319,7 @@ namespace Welrano.RCPlugin.Venue
                     // The handler runs once on the next navigation, adding a journal entry so Back
                     // returns to the task that asked for this title.
                     _frame.Navigated += taskState.Navigated;             
-                    DetailView detailView = new DetailView(titleListing, args.Operation == MovieOperation.Purchase ? true : false);
+                    DetailView detailView = new DetailView(titleListing, args.Operation == MovieOperation.Purchase);
                     _frame.Navigate(detailView);
                     return null;
                 }), null);
