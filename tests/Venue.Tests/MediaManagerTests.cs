@@ -41,7 +41,7 @@ namespace Venue.Tests
         {
             Control.Purchase(passId, passId, 2, size, 48);
             Control.GetNewDownloads();
-            return CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            return CinemaNowCtrl.VideosInDownloadQueue.Last();
         }
 
         internal static string Download(int passId, long size)
@@ -73,7 +73,7 @@ namespace Venue.Tests
         public void APassAskedForStartsDownloadingWhenItsContentUpdateArrives()
         {
             var updates = new List<CinemaNowCtrl.Content>();
-            CinemaNowCtrl.ContentUpdateEventHanlder handler = (c, a) => updates.Add(c);
+            CinemaNowCtrl.ContentUpdateEventHandler handler = (c, a) => updates.Add(c);
             CinemaNowCtrl.ContentUpdate += handler;
             try
             {
@@ -104,7 +104,7 @@ namespace Venue.Tests
             string completed = Queue(nextPassId++, 10);
             string deleted = Queue(nextPassId++, 10);
             var removed = new List<string>();
-            CinemaNowCtrl.ContentUpdateEventHanlder handler = (c, a) => { if (a == CinemaNowCtrl.Action.Remove) removed.Add(c.ContentID); };
+            CinemaNowCtrl.ContentUpdateEventHandler handler = (c, a) => { if (a == CinemaNowCtrl.Action.Remove) removed.Add(c.ContentID); };
             CinemaNowCtrl.ContentUpdate += handler;
             try
             {
@@ -155,15 +155,15 @@ namespace Venue.Tests
             const long size = 3000000L * 1024;
             Download(passId, size);
             CinemaNowCtrl.Control.GetPortableByPass(passId.ToString());
-            string portable = CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            string portable = CinemaNowCtrl.VideosInDownloadQueue.Last();
             CinemaNowCtrl.StartDownloading(portable);
             Control.Transfer(portable, size);
             Control.ConnectDevice("Walkman", 4000000);
 
             var progress = new List<long[]>();
             var errors = new List<CinemaNowCtrl.ESynchError>();
-            CinemaNowCtrl.SyncProgressEvengHandler onProgress = (id, p, current, total) => progress.Add(new long[] { p, current, total });
-            CinemaNowCtrl.SyncErrorEvengHandler onError = (e, d) => errors.Add(e);
+            CinemaNowCtrl.SyncProgressEventHandler onProgress = (id, p, current, total) => progress.Add(new long[] { p, current, total });
+            CinemaNowCtrl.SyncErrorEventHandler onError = (e, d) => errors.Add(e);
             CinemaNowCtrl.SyncProgress += onProgress;
             CinemaNowCtrl.SyncError += onError;
             try
@@ -191,12 +191,12 @@ namespace Venue.Tests
             int passId = nextPassId++;
             Control.Purchase(passId, passId, 1, 4096, 24);
             Control.GetNewDownloads();
-            string premium = CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            string premium = CinemaNowCtrl.VideosInDownloadQueue.Last();
             CinemaNowCtrl.StartDownloading(premium);
             Control.Transfer(premium, 4096);
             CinemaNowCtrl.Control.SaveFirstPlay(premium);
             CinemaNowCtrl.Control.GetPortableByPass(passId.ToString());
-            string portable = CinemaNowCtrl.VidoesInDownloadQueue.Last();
+            string portable = CinemaNowCtrl.VideosInDownloadQueue.Last();
             Control.ConnectDevice("Walkman", 4096);
 
             // As SyncService does: the copy starts when the portable file's download completes.
@@ -206,7 +206,7 @@ namespace Venue.Tests
                 if (e.Status == CinemaNowCtrl.EDownloadStatus.DownloadComplete)
                     CinemaNowCtrl.Control.SynchFileToDevice(e.ContentID, false);
             };
-            CinemaNowCtrl.SyncErrorEvengHandler onError = (e, d) => errors.Add(e);
+            CinemaNowCtrl.SyncErrorEventHandler onError = (e, d) => errors.Add(e);
             CinemaNowCtrl.DownloadUpdate += onDownload;
             CinemaNowCtrl.SyncError += onError;
             try

@@ -20,8 +20,7 @@ namespace Welrano.RCPlugin.Venue
 
         public void DownloadUpdate(SettingsAndPrefs.CinemaNowCtrl.DownloadUpdateArgs e)
         {
-            // The property name TotlaBytes is used as it stands in the event args.
-            ExpectedFileSize = e.TotlaBytes;
+            ExpectedFileSize = e.TotalBytes;
             CurrentFileSize = e.DownloadedBytes;
             DownloadPercent = e.Percent;
 

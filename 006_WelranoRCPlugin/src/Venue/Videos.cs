@@ -76,7 +76,7 @@ namespace Welrano.RCPlugin.Venue
         {
             UninitCloudLibrary();
             StopWatchExpire();
-            CinemaNowCtrl.ContentUpdate -= new CinemaNowCtrl.ContentUpdateEventHanlder(CinemaNowCtrl_ContentUpdate);
+            CinemaNowCtrl.ContentUpdate -= new CinemaNowCtrl.ContentUpdateEventHandler(CinemaNowCtrl_ContentUpdate);
             CinemaNowCtrl.DownloadUpdate -= new CinemaNowCtrl.DownloadUpdateEventHandler(CinemaNowCtrl_DownloadUpdate);
         }
 
@@ -520,7 +520,7 @@ namespace Welrano.RCPlugin.Venue
         private void InitCNMMLibrary()
         {
             Framework.UTrace.TraceOut.Info("{0}: InitCNMMLibrary", DateTime.Now.ToString("mm:ss.fff"));
-            CinemaNowCtrl.ContentUpdate += new CinemaNowCtrl.ContentUpdateEventHanlder(CinemaNowCtrl_ContentUpdate);
+            CinemaNowCtrl.ContentUpdate += new CinemaNowCtrl.ContentUpdateEventHandler(CinemaNowCtrl_ContentUpdate);
             CinemaNowCtrl.DownloadUpdate += new CinemaNowCtrl.DownloadUpdateEventHandler(CinemaNowCtrl_DownloadUpdate);
             CinemaNowCtrl.Content[] contents = CinemaNowCtrl.Contents;
             if (contents != null)
@@ -607,7 +607,7 @@ namespace Welrano.RCPlugin.Venue
                 video.Premium.FileName = content.FilePath;
                 video.Premium.ProviderMovieID = content.ContentID;
                 video.Premium.ExpectedFileSize = content.TargetFileSize;
-                video.Premium.CurrentFileSize = content.AcutualFileSize;
+                video.Premium.CurrentFileSize = content.ActualFileSize;
                 video.Premium.DownloadPercent = percent;
                 video.Premium.DownloadStatus = status;
 
@@ -636,7 +636,7 @@ namespace Welrano.RCPlugin.Venue
                 video.Portable.FileName = content.FilePath;
                 video.Portable.ProviderMovieID = content.ContentID;
                 video.Portable.ExpectedFileSize = content.TargetFileSize;
-                video.Portable.CurrentFileSize = content.AcutualFileSize;
+                video.Portable.CurrentFileSize = content.ActualFileSize;
                 video.Portable.DownloadPercent = percent;
                 video.Portable.DownloadStatus = status;
 
@@ -740,13 +740,13 @@ namespace Welrano.RCPlugin.Venue
                     }
                     if (content.Device == CinemaNowCtrl.EDevice.Premium)
                     {
-                        video.Premium.CurrentFileSize = content.AcutualFileSize;
+                        video.Premium.CurrentFileSize = content.ActualFileSize;
                         video.Premium.ExpectedFileSize = content.TargetFileSize;
                         video.HasPortable = video.HasPortable || content.HasAlternate;
                     }
                     else if (content.Device == CinemaNowCtrl.EDevice.Portable)
                     {
-                        video.Portable.CurrentFileSize = content.AcutualFileSize;
+                        video.Portable.CurrentFileSize = content.ActualFileSize;
                         video.Portable.ExpectedFileSize = content.TargetFileSize;
                     }
                 }
@@ -828,7 +828,7 @@ namespace Welrano.RCPlugin.Venue
 
         private void DownloadNext(Video currentVideo)
         {
-            string[] downloads = CinemaNowCtrl.VidoesInDownloadQueue;
+            string[] downloads = CinemaNowCtrl.VideosInDownloadQueue;
             List<string> ids = new List<string>();
             if (currentVideo.Premium != null)
             {

@@ -299,7 +299,7 @@ namespace SettingsAndPrefs
 		{
 			if (string.IsNullOrEmpty(strJavascript))
 			{
-				TraceOut.Error("Fail to load CNMM settings, please make sure don't open CNMM option dialog at the same time.", new object[0]);
+				TraceOut.Error("Fail to load CNMM settings, please make sure don't open CNMM option dialog at the same time.");
 				return false;
 			}
 			string separator = "[%_]";

@@ -162,11 +162,11 @@ namespace SettingsAndPrefs
             SYNCH_ERR_DEVICE_DISCONNECTED,
         }
 
-        public delegate void SyncErrorEvengHandler(ESynchError errorType, string description);
-        public delegate void SyncProgressEvengHandler(string contentID, int progress, long currentSize, long TotalSize);
+        public delegate void SyncErrorEventHandler(ESynchError errorType, string description);
+        public delegate void SyncProgressEventHandler(string contentID, int progress, long currentSize, long TotalSize);
 
-        public static event SyncErrorEvengHandler SyncError;
-        public static event SyncProgressEvengHandler SyncProgress;
+        public static event SyncErrorEventHandler SyncError;
+        public static event SyncProgressEventHandler SyncProgress;
 
         private static void _CinemaNowCtrl_SynchError(int lErrorCode, string bstrData)
         {
@@ -255,7 +255,7 @@ namespace SettingsAndPrefs
                 // Byte counts may arrive in floating form, so they are parsed as double and
                 // truncated to long.
                 this.DownloadedBytes = (long)double.Parse(segs[3]);
-                this.TotlaBytes = (long)double.Parse(segs[4]);
+                this.TotalBytes = (long)double.Parse(segs[4]);
                 this.SecondsToPlayback = uint.Parse(segs[5]);
             }
 
@@ -264,7 +264,7 @@ namespace SettingsAndPrefs
             public int QueueLength { get; private set; }
             public int Percent { get; private set; }
             public long DownloadedBytes { get; private set; }
-            public long TotlaBytes { get; private set; }
+            public long TotalBytes { get; private set; }
             public uint SecondsToPlayback { get; private set; }
         }
 
@@ -287,7 +287,7 @@ namespace SettingsAndPrefs
             }
         }
 
-        public static string[] VidoesInDownloadQueue
+        public static string[] VideosInDownloadQueue
         {
             get
             {
@@ -357,7 +357,7 @@ namespace SettingsAndPrefs
             public int PassID { get; set; }//@PASSID
             public EDevice Device { get; set; }//@DEVICE
             public long TargetFileSize { get; set; }//@TARGETFS
-            public long AcutualFileSize { get; set; }//@ACTUALFS
+            public long ActualFileSize { get; set; }//@ACTUALFS
             public DateTime PassExpire { get; set; }//@PASSEXPIRE
             public EPurchaseType PurchaseType { get; set; }//@PURCHTYPE
             public DateTime DateAdded { get; set; }//@DATEADDED
@@ -394,7 +394,7 @@ namespace SettingsAndPrefs
                 content.TitleID = int.Parse(GetValue(segs2[1], "TITLEID"));
                 content.Device = (EDevice)int.Parse(GetValue(segs2[4], "DEVICE"));
                 content.TargetFileSize = long.Parse(GetValue(segs2[5], "TARGETFS"));
-                content.AcutualFileSize = long.Parse(GetValue(segs2[6], "ACTUALFS"));
+                content.ActualFileSize = long.Parse(GetValue(segs2[6], "ACTUALFS"));
                 content.PassExpire = ParseDateTime(GetValue(segs2[7], "PASSEXPIRE"));
                 content.PurchaseType = (EPurchaseType)int.Parse(GetValue(segs2[10], "PURCHTYPE"));
                 content.DateAdded = ParseDateTime(GetValue(segs2[11], "DATEADDED"));
@@ -444,7 +444,7 @@ namespace SettingsAndPrefs
                     content.TargetFileSize = long.Parse(node.FirstChild.Value);
 
                     node = node.NextSibling;
-                    content.AcutualFileSize = long.Parse(node.FirstChild.Value);
+                    content.ActualFileSize = long.Parse(node.FirstChild.Value);
 
                     node = node.NextSibling;
                     content.PassExpire = ParseDateTime(node.FirstChild.Value);
@@ -492,7 +492,7 @@ namespace SettingsAndPrefs
 
         #region content update
 
-        public delegate void ContentUpdateEventHanlder(Content content, Action action);
+        public delegate void ContentUpdateEventHandler(Content content, Action action);
 
         public enum Action
         {
@@ -501,7 +501,7 @@ namespace SettingsAndPrefs
             Remove,
         }
 
-        public static ContentUpdateEventHanlder ContentUpdate;
+        public static ContentUpdateEventHandler ContentUpdate;
 
         public static Content[] Contents
         {
