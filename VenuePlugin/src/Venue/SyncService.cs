@@ -385,7 +385,7 @@ namespace Welrano.RCPlugin.Venue
             case ESynchError.SYNCH_ERR_INVALID_CONTENT:
             case ESynchError.SYNCH_ERR_NO_CONN_DOWNLOAD:
             default:
-                notify = string.Format(StringResources.GetString("SyncDlg.errUnkown"), errorType);
+                notify = string.Format(StringResources.GetString("SyncDlg.errUnknown"), errorType);
                 MessageBox.ShowEx(title, StringResources.GetString("textCommon.btnOK"), notify);
                break;
             }

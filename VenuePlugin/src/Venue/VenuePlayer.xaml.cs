@@ -58,7 +58,7 @@ namespace Welrano.RCPlugin.Venue
         private const int HP_MUTE = 0x00080000;
 
         private bool bSelfChange = false;
-        private bool bIsDraging = false;
+        private bool bIsDragging = false;
         private bool bPlayed = false;
         private bool bFullScreen = false;
         private RxWmpPlayerCtrl rxPlayerCtrl;
@@ -81,8 +81,8 @@ namespace Welrano.RCPlugin.Venue
         private CommandBinding NormalSpeedCommandBinding;
         private CommandBinding SlowSpeedCommandBinding;
         private CommandBinding FullScreenCommandBinding;
-        private CommandBinding VolumnUpCommandBinding;
-        private CommandBinding VolumnDownCommandBinding;
+        private CommandBinding VolumeUpCommandBinding;
+        private CommandBinding VolumeDownCommandBinding;
         private CommandBinding RepeatCommandBinding;
         private CommandBinding MuteCommandBinding;
         private CommandBinding EscCommandBinding;
@@ -137,7 +137,7 @@ namespace Welrano.RCPlugin.Venue
                     _playerControl.IsMute = _trailerPlayerControl.IsMute = false;
                 }
                 rxPlayerCtrl.rxPlayer.setVolume(app.LastVolumeSetting);
-                _playerControl.VolumnValue = _trailerPlayerControl.VolumnValue = app.LastVolumeSetting;
+                _playerControl.VolumeValue = _trailerPlayerControl.VolumeValue = app.LastVolumeSetting;
             }
 
             timer = new System.Windows.Forms.Timer();
@@ -147,8 +147,8 @@ namespace Welrano.RCPlugin.Venue
             currentStatus = eWMP_PlayState.wmppsStopped;
             Microsoft.Win32.SystemEvents.SessionSwitch += new Microsoft.Win32.SessionSwitchEventHandler(SystemEvents_SessionSwitch);
 
-            _playerControl.Volumn_Changed += new PlayerControl.VolumnChanged(_playerControl_Volumn_Changed);
-            _trailerPlayerControl.Volumn_Changed += new TrailerPlayerControl.VolumnChanged(_playerControl_Volumn_Changed);
+            _playerControl.Volume_Changed += new PlayerControl.VolumeChanged(_playerControl_Volume_Changed);
+            _trailerPlayerControl.Volume_Changed += new TrailerPlayerControl.VolumeChanged(_playerControl_Volume_Changed);
             _playerControl.Btn_Clicked += new PlayerControl.ButtonClicked(_playerControl_Btn_Clicked);
             _trailerPlayerControl.Btn_Clicked += new TrailerPlayerControl.ButtonClicked(_trailerPlayerControl_Btn_Clicked);
             _playerControl.VideoProgress_Changed += new PlayerControl.ChangeVideoProgress(_playerControl_VideoProgress_Changed);
@@ -215,13 +215,13 @@ namespace Welrano.RCPlugin.Venue
         /// bSelfChange guards against feedback. The slider is reset to the player's actual volume,
         /// which may differ from the requested value if the player clamps it.
         /// </summary>
-        void _playerControl_Volumn_Changed(int newValue) {
+        void _playerControl_Volume_Changed(int newValue) {
             if (rxPlayerCtrl != null && !bSelfChange) {
                 rxPlayerCtrl.rxPlayer.setVolume(newValue);
                 _playerControl._WMPVolumeSlider.Value = _trailerPlayerControl._WMPVolumeSlider.Value = (double)rxPlayerCtrl.rxPlayer.getVolume();
                 if (PlayerControllerWindow != null)
                 {
-                    PlayerControllerWindow.CurrentVolumn = rxPlayerCtrl.rxPlayer.getVolume();
+                    PlayerControllerWindow.CurrentVolume = rxPlayerCtrl.rxPlayer.getVolume();
                 }
             }
         }
@@ -259,7 +259,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private void _ABRepeatControl_DragStarted(double newValue) {
-            bIsDraging = true;
+            bIsDragging = true;
         }
 
         private void _ABRepeatControl_ABRepeatDragging(double newValue) {
@@ -267,7 +267,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private void _ABRepeatControl_DragOver(ButtonID id, double newValue) {
-            bIsDraging = false;
+            bIsDragging = false;
             switch (id) {
                 case ButtonID.Current:
                     rxPlayerCtrl.rxPlayer.CurrentPostion = newValue;
@@ -388,7 +388,7 @@ namespace Welrano.RCPlugin.Venue
                 if (PlayerControllerWindow == null) {
                     PlayerControllerWindow = new PlayerControlWindow();
                     PlayerControllerWindow.Btn_Clicked += new PlayerControlWindow.ButtonClicked(PlayerControllerWindow_Btn_Clicked);
-                    PlayerControllerWindow.Volumn_Changed += new PlayerControlWindow.VolumnChanged(_playerControl_Volumn_Changed);
+                    PlayerControllerWindow.Volume_Changed += new PlayerControlWindow.VolumeChanged(_playerControl_Volume_Changed);
                     PlayerControllerWindow.Position_Changed += new PlayerControlWindow.PositionChanged(PlayerControllerWindow_Position_Changed);
                     PlayerControllerWindow.ShortCutCommandEvent += new PlayerControlWindow.ShortCutCommandDelegate(cmd_Executed);
                     PlayerControllerWindow.ReceivedRemoteControlSignalsEvent += new PlayerControlWindow.OnReceivedRemoteControlSignalsDelegate(OnReceivedRemoteControlSignals);                    
@@ -736,19 +736,19 @@ namespace Welrano.RCPlugin.Venue
             FullScreenCommandBinding.Executed += new ExecutedRoutedEventHandler(cmd_Executed);
             Application.Current.MainWindow.CommandBindings.Add(FullScreenCommandBinding);
 
-            RoutedCommand VolumnUpCommand = new RoutedCommand("VolumnUp", typeof(VenuePlayer));
-            VolumnUpCommand.InputGestures.Add(new KeyGesture(Key.F9));
-            VolumnUpCommandBinding = new CommandBinding(VolumnUpCommand);
-            VolumnUpCommandBinding.CanExecute += new CanExecuteRoutedEventHandler(cmd_CanExecuted);
-            VolumnUpCommandBinding.Executed += new ExecutedRoutedEventHandler(cmd_Executed);
-            Application.Current.MainWindow.CommandBindings.Add(VolumnUpCommandBinding);
+            RoutedCommand VolumeUpCommand = new RoutedCommand("VolumeUp", typeof(VenuePlayer));
+            VolumeUpCommand.InputGestures.Add(new KeyGesture(Key.F9));
+            VolumeUpCommandBinding = new CommandBinding(VolumeUpCommand);
+            VolumeUpCommandBinding.CanExecute += new CanExecuteRoutedEventHandler(cmd_CanExecuted);
+            VolumeUpCommandBinding.Executed += new ExecutedRoutedEventHandler(cmd_Executed);
+            Application.Current.MainWindow.CommandBindings.Add(VolumeUpCommandBinding);
 
-            RoutedCommand VolumnDownCommand = new RoutedCommand("VolumnDown", typeof(VenuePlayer));
-            VolumnDownCommand.InputGestures.Add(new KeyGesture(Key.F8));
-            VolumnDownCommandBinding = new CommandBinding(VolumnDownCommand);
-            VolumnDownCommandBinding.CanExecute += new CanExecuteRoutedEventHandler(cmd_CanExecuted);
-            VolumnDownCommandBinding.Executed += new ExecutedRoutedEventHandler(cmd_Executed);
-            Application.Current.MainWindow.CommandBindings.Add(VolumnDownCommandBinding);
+            RoutedCommand VolumeDownCommand = new RoutedCommand("VolumeDown", typeof(VenuePlayer));
+            VolumeDownCommand.InputGestures.Add(new KeyGesture(Key.F8));
+            VolumeDownCommandBinding = new CommandBinding(VolumeDownCommand);
+            VolumeDownCommandBinding.CanExecute += new CanExecuteRoutedEventHandler(cmd_CanExecuted);
+            VolumeDownCommandBinding.Executed += new ExecutedRoutedEventHandler(cmd_Executed);
+            Application.Current.MainWindow.CommandBindings.Add(VolumeDownCommandBinding);
 
             RoutedCommand RepeatCommand = new RoutedCommand("Repeat", typeof(VenuePlayer));
             RepeatCommand.InputGestures.Add(new KeyGesture(Key.T, ModifierKeys.Control));
@@ -803,11 +803,11 @@ namespace Welrano.RCPlugin.Venue
             if (FullScreenCommandBinding != null) {
                 Application.Current.MainWindow.CommandBindings.Remove(FullScreenCommandBinding);
             }
-            if (VolumnUpCommandBinding != null) {
-                Application.Current.MainWindow.CommandBindings.Remove(VolumnUpCommandBinding);
+            if (VolumeUpCommandBinding != null) {
+                Application.Current.MainWindow.CommandBindings.Remove(VolumeUpCommandBinding);
             }
-            if (VolumnDownCommandBinding != null) {
-                Application.Current.MainWindow.CommandBindings.Remove(VolumnDownCommandBinding);
+            if (VolumeDownCommandBinding != null) {
+                Application.Current.MainWindow.CommandBindings.Remove(VolumeDownCommandBinding);
             }
             if (RepeatCommandBinding != null) {
                 Application.Current.MainWindow.CommandBindings.Remove(RepeatCommandBinding);
@@ -898,14 +898,14 @@ namespace Welrano.RCPlugin.Venue
             else if (cmd.Name == "Forward") {
 
             }
-            else if (cmd.Name == "VolumnUp") {
+            else if (cmd.Name == "VolumeUp") {
                 if (rxPlayerCtrl.rxPlayer.getMute()) {
                     rxPlayerCtrl.rxPlayer.mute_off();
                 }
                 rxPlayerCtrl.rxPlayer.volume_increase(10);
                 OnVolumeChanged();
             }
-            else if (cmd.Name == "VolumnDown") {
+            else if (cmd.Name == "VolumeDown") {
                 if (rxPlayerCtrl.rxPlayer.getMute()) {
                     rxPlayerCtrl.rxPlayer.mute_off();
                 }
@@ -1512,7 +1512,7 @@ namespace Welrano.RCPlugin.Venue
             if (currentMovieType == MovieType.Premium) {
                 if (string.IsNullOrEmpty(GUID))
                     return;
-                RegistorLastPosition(GUID, lastPosition);
+                RegisterLastPosition(GUID, lastPosition);
                 rxPlayerCtrl.rxPlayer.stop();
             }
         }
@@ -1561,10 +1561,10 @@ namespace Welrano.RCPlugin.Venue
                     // A last position of 0 means nothing worth resuming, so the stored entry is
                     // deleted rather than saved as 0.
                     if (lastPosition == 0) {
-                        UnRegistorLastPosition(this.GUID);
+                        UnRegisterLastPosition(this.GUID);
                     }
                     else {
-                        RegistorLastPosition(this.GUID, lastPosition);
+                        RegisterLastPosition(this.GUID, lastPosition);
                     }
                 }
 
@@ -1683,7 +1683,7 @@ namespace Welrano.RCPlugin.Venue
                 currentStatus = e.theState;
 
                 if (currentMovieType == MovieType.Premium) {
-                    UnRegistorLastPosition(GUID);
+                    UnRegisterLastPosition(GUID);
                 }
 
                 lastPosition = 0;
@@ -1720,12 +1720,12 @@ namespace Welrano.RCPlugin.Venue
             private set;
         }
 
-        private void RegistorLastPosition(string titleId, double position)
+        private void RegisterLastPosition(string titleId, double position)
         {
             Preferences.CurrentPreferences.UpdateLastPlayPosition(titleId, position);
         }
 
-        private void UnRegistorLastPosition(string titleId)
+        private void UnRegisterLastPosition(string titleId)
         {
             Preferences.CurrentPreferences.DeleteLastPlayPosition(titleId);
         }
@@ -1746,11 +1746,11 @@ namespace Welrano.RCPlugin.Venue
         /// </summary>
         private void OnVolumeChanged() {
             _playerControl.IsMute = _trailerPlayerControl.IsMute = rxPlayerCtrl.rxPlayer.getMute();
-            _playerControl.VolumnValue = _trailerPlayerControl.VolumnValue = rxPlayerCtrl.rxPlayer.getVolume();
+            _playerControl.VolumeValue = _trailerPlayerControl.VolumeValue = rxPlayerCtrl.rxPlayer.getVolume();
 
             if (bFullScreen && PlayerControllerWindow != null) {
                 PlayerControllerWindow.IsMute = rxPlayerCtrl.rxPlayer.getMute();
-                PlayerControllerWindow.VolumnValue = rxPlayerCtrl.rxPlayer.getVolume();
+                PlayerControllerWindow.VolumeValue = rxPlayerCtrl.rxPlayer.getVolume();
             }
         }
 
@@ -1840,10 +1840,10 @@ namespace Welrano.RCPlugin.Venue
                        currentStatus == eWMP_PlayState.wmppsScanForward ||
                        currentStatus == eWMP_PlayState.wmppsScanReverse) {
                         if (lastPosition == 0) {
-                            UnRegistorLastPosition(this.GUID);
+                            UnRegisterLastPosition(this.GUID);
                         }
                         else {
-                            RegistorLastPosition(this.GUID, lastPosition);
+                            RegisterLastPosition(this.GUID, lastPosition);
                         }
                     }
                 }

@@ -15,13 +15,13 @@ namespace Welrano.RCPlugin.Venue
     public partial class PlayerControlWindow : Window
     {
         public delegate void ButtonClicked(string btnName);
-        public delegate void VolumnChanged(int newValue);
+        public delegate void VolumeChanged(int newValue);
         public delegate void PositionChanged(double pos);
         public delegate void ShortCutCommandDelegate(object sender, ExecutedRoutedEventArgs e);
         public delegate IntPtr OnReceivedRemoteControlSignalsDelegate(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled);
 
         public event ButtonClicked Btn_Clicked;
-        public event VolumnChanged Volumn_Changed;
+        public event VolumeChanged Volume_Changed;
         public event PositionChanged Position_Changed;
         public event ShortCutCommandDelegate ShortCutCommandEvent;
         public event OnReceivedRemoteControlSignalsDelegate ReceivedRemoteControlSignalsEvent;
@@ -41,8 +41,8 @@ namespace Welrano.RCPlugin.Venue
         private CommandBinding NormalSpeedCommandBinding;
         private CommandBinding SlowSpeedCommandBinding;
         private CommandBinding FullScreenCommandBinding;
-        private CommandBinding VolumnUpCommandBinding;
-        private CommandBinding VolumnDownCommandBinding;
+        private CommandBinding VolumeUpCommandBinding;
+        private CommandBinding VolumeDownCommandBinding;
         private CommandBinding RepeatCommandBinding;
         private CommandBinding MuteCommandBinding;
         private CommandBinding EscCommandBinding;
@@ -103,23 +103,23 @@ namespace Welrano.RCPlugin.Venue
             }
         }
 
-        public double CurrentVolumn
+        public double CurrentVolume
         {
             set
             {
-                // CurrentVolumn writes the bars' slider controls directly, while VolumnValue goes
+                // CurrentVolume writes the bars' slider controls directly, while VolumeValue goes
                 // through each bar's own property; the two setters are not the same path.
                 this._playerControl._WMPVolumeSlider.Value
                 = this._trailerPlayerControl._WMPVolumeSlider.Value = value;
             }
         }
 
-        public double VolumnValue
+        public double VolumeValue
         {
             set
             {
-                this._playerControl.VolumnValue
-                    = this._trailerPlayerControl.VolumnValue = value;
+                this._playerControl.VolumeValue
+                    = this._trailerPlayerControl.VolumeValue = value;
             }
         }
 
@@ -144,10 +144,10 @@ namespace Welrano.RCPlugin.Venue
                  += new PlayerControl.ButtonClicked(_playerControl_Btn_Clicked);
             this._trailerPlayerControl.Btn_Clicked
                  += new TrailerPlayerControl.ButtonClicked(_playerControl_Btn_Clicked);
-            this._playerControl.Volumn_Changed
-                 += new PlayerControl.VolumnChanged(_playerControl_Volumn_Changed);
-            this._trailerPlayerControl.Volumn_Changed
-                 += new TrailerPlayerControl.VolumnChanged(_playerControl_Volumn_Changed);
+            this._playerControl.Volume_Changed
+                 += new PlayerControl.VolumeChanged(_playerControl_Volume_Changed);
+            this._trailerPlayerControl.Volume_Changed
+                 += new TrailerPlayerControl.VolumeChanged(_playerControl_Volume_Changed);
             // This subscribes to a static event, which keeps this window reachable for as long as
             // VenuePlayer holds the handler; OnClosed unsubscribes it.
             VenuePlayer.ControlStatus_Updated
@@ -303,11 +303,11 @@ namespace Welrano.RCPlugin.Venue
             PlayerSettings.ResetControlCommand.Execute(null, System.Windows.Application.Current.MainWindow);
         }
 
-        private void _playerControl_Volumn_Changed(int newValue)
+        private void _playerControl_Volume_Changed(int newValue)
         {
-            if (this.Volumn_Changed != null)
+            if (this.Volume_Changed != null)
             {
-                this.Volumn_Changed(newValue);
+                this.Volume_Changed(newValue);
             }
         }
 
@@ -483,29 +483,29 @@ namespace Welrano.RCPlugin.Venue
                 new ExecutedRoutedEventHandler(cmd_Executed);
             this.CommandBindings.Add(this.FullScreenCommandBinding);
             
-            // volumn up
-            RoutedCommand VolumnUpCommand = new RoutedCommand("VolumnUp"
+            // volume up
+            RoutedCommand VolumeUpCommand = new RoutedCommand("VolumeUp"
                     , typeof(PlayerControlWindow));
             // F7, F8 and F9 are mute, volume down and volume up. They use no modifier, so they
             // fire from any focused element in the window.
-            VolumnUpCommand.InputGestures.Add(new KeyGesture(Key.F9));
-            this.VolumnUpCommandBinding = new CommandBinding(VolumnUpCommand);
-            this.VolumnUpCommandBinding.CanExecute +=
+            VolumeUpCommand.InputGestures.Add(new KeyGesture(Key.F9));
+            this.VolumeUpCommandBinding = new CommandBinding(VolumeUpCommand);
+            this.VolumeUpCommandBinding.CanExecute +=
                 new CanExecuteRoutedEventHandler(cmd_CanExecuted);
-            this.VolumnUpCommandBinding.Executed +=
+            this.VolumeUpCommandBinding.Executed +=
                 new ExecutedRoutedEventHandler(cmd_Executed);
-            this.CommandBindings.Add(this.VolumnUpCommandBinding);
+            this.CommandBindings.Add(this.VolumeUpCommandBinding);
 
-            // volumn down
-            RoutedCommand VolumnDownCommand = new RoutedCommand("VolumnDown"
+            // volume down
+            RoutedCommand VolumeDownCommand = new RoutedCommand("VolumeDown"
                     , typeof(PlayerControlWindow));
-            VolumnDownCommand.InputGestures.Add(new KeyGesture(Key.F8));
-            this.VolumnDownCommandBinding = new CommandBinding(VolumnDownCommand);
-            this.VolumnDownCommandBinding.CanExecute +=
+            VolumeDownCommand.InputGestures.Add(new KeyGesture(Key.F8));
+            this.VolumeDownCommandBinding = new CommandBinding(VolumeDownCommand);
+            this.VolumeDownCommandBinding.CanExecute +=
                 new CanExecuteRoutedEventHandler(cmd_CanExecuted);
-            this.VolumnDownCommandBinding.Executed +=
+            this.VolumeDownCommandBinding.Executed +=
                 new ExecutedRoutedEventHandler(cmd_Executed);
-            this.CommandBindings.Add(this.VolumnDownCommandBinding);
+            this.CommandBindings.Add(this.VolumeDownCommandBinding);
 
             // repeat
             RoutedCommand RepeatCommand = new RoutedCommand("Repeat"
@@ -585,13 +585,13 @@ namespace Welrano.RCPlugin.Venue
             {
                 this.CommandBindings.Remove(this.FullScreenCommandBinding);
             }
-            if (this.VolumnUpCommandBinding != null)
+            if (this.VolumeUpCommandBinding != null)
             {
-                this.CommandBindings.Remove(this.VolumnUpCommandBinding);
+                this.CommandBindings.Remove(this.VolumeUpCommandBinding);
             }
-            if (this.VolumnDownCommandBinding != null)
+            if (this.VolumeDownCommandBinding != null)
             {
-                this.CommandBindings.Remove(this.VolumnDownCommandBinding);
+                this.CommandBindings.Remove(this.VolumeDownCommandBinding);
             }
             if (this.RepeatCommandBinding != null)
             {

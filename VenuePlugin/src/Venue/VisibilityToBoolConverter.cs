@@ -7,7 +7,7 @@ using System.Windows.Controls;
 
 namespace Welrano.RCPlugin.Venue
 {
-    public class VisiblityToBoolConverter : IValueConverter
+    public class VisibilityToBoolConverter : IValueConverter
     {
         #region IValueConverter Members
 

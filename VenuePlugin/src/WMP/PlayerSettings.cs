@@ -238,7 +238,7 @@ namespace Welrano.RCPlugin.WMP
             _player.Ctlcontrols.currentPosition += 600;
         }
 
-        private void RewinTenMinutes_Click(object sender, EventArgs e)
+        private void ReverseTenMinutes_Click(object sender, EventArgs e)
         {
             _player.Ctlcontrols.play();
             _player.Ctlcontrols.currentPosition -= 600;
@@ -259,7 +259,7 @@ namespace Welrano.RCPlugin.WMP
             
         }
 
-        private void FastForwrd_Click(object sender, EventArgs e)
+        private void FastForward_Click(object sender, EventArgs e)
         {
             if (WMPLib.WMPPlayState.wmppsScanForward != _player.playState)
             {
@@ -335,7 +335,7 @@ namespace Welrano.RCPlugin.WMP
         private ToolStripMenuItem miVolumeMute;
         private ToolStripMenuItem miPlayPause;
         private ToolStripMenuItem miStop;
-        private ToolStripMenuItem miFowardTenMinutes;
+        private ToolStripMenuItem miForwardTenMinutes;
         private ToolStripMenuItem miReverseTenMinutes;
         private ToolStripMenuItem miFastForward;
         private ToolStripMenuItem miRewind;
@@ -377,14 +377,14 @@ namespace Welrano.RCPlugin.WMP
             miSpeedSlow = new ExclusiveMenuItem("Slow", new EventHandler(SpeedSlow_Click), Keys.S | Keys.Shift | Keys.Control);
             miSpeed = new ToolStripMenuItem("Play Speed", null, new ToolStripMenuItem[] { miSpeedFast, miSpeedNormal, miSpeedSlow });
             _ContextMenuStrip.Items.Add(miSpeed);
-            miReverseTenMinutes = new ToolStripMenuItem("Reverse 10 minutes", null, new EventHandler(RewinTenMinutes_Click), Keys.B | Keys.Control | Keys.Alt);
+            miReverseTenMinutes = new ToolStripMenuItem("Reverse 10 minutes", null, new EventHandler(ReverseTenMinutes_Click), Keys.B | Keys.Control | Keys.Alt);
             _ContextMenuStrip.Items.Add(miReverseTenMinutes);
-            miFowardTenMinutes = new ToolStripMenuItem("Forward 10 minutes", null, new EventHandler(ForwardTenMinutes_Click), Keys.F | Keys.Control |  Keys.Alt);
-            _ContextMenuStrip.Items.Add(miFowardTenMinutes);
+            miForwardTenMinutes = new ToolStripMenuItem("Forward 10 minutes", null, new EventHandler(ForwardTenMinutes_Click), Keys.F | Keys.Control |  Keys.Alt);
+            _ContextMenuStrip.Items.Add(miForwardTenMinutes);
             miRewind = new ToolStripMenuItem("Rewind", null, new EventHandler(Rewind_Click), Keys.B | Keys.Shift | Keys.Control);
             miRewind.ShowShortcutKeys = true;
             _ContextMenuStrip.Items.Add(miRewind);
-            miFastForward = new ToolStripMenuItem("Fast Forward", null, new EventHandler(FastForwrd_Click), Keys.F | Keys.Shift | Keys.Control);
+            miFastForward = new ToolStripMenuItem("Fast Forward", null, new EventHandler(FastForward_Click), Keys.F | Keys.Shift | Keys.Control);
             miFastForward.ShowShortcutKeys = true;
             _ContextMenuStrip.Items.Add(miFastForward);
 
@@ -468,7 +468,7 @@ namespace Welrano.RCPlugin.WMP
         }
         #endregion
 
-        #region publicInteface
+        #region publicInterface
         /// <summary>
         /// With Ctlenabled false and uiMode "none", the player's built-in controls are hidden.
         /// </summary>

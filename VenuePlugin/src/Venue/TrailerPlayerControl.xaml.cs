@@ -72,7 +72,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private double volumeValue;
-        public double VolumnValue
+        public double VolumeValue
         {
             set
             {
@@ -155,7 +155,7 @@ namespace Welrano.RCPlugin.Venue
 
         bool bSelfChange = false;
 
-        private bool bIsDraging = false;
+        private bool bIsDragging = false;
         private bool bPlayed = false;
         public bool IsFullScreen
         {
@@ -173,7 +173,7 @@ namespace Welrano.RCPlugin.Venue
         private void _ABRepeatControl_DragStarted(double newValue)
         {
             
-            bIsDraging = true;
+            bIsDragging = true;
     
         }
 
@@ -184,7 +184,7 @@ namespace Welrano.RCPlugin.Venue
 
         private void _ABRepeatControl_DragOver(Welrano.CinePlayer.RxUI.ButtonID id, double newValue)
         {
-            bIsDraging = false;
+            bIsDragging = false;
         }
 
         public void UpdateLastPosition()
@@ -205,7 +205,7 @@ namespace Welrano.RCPlugin.Venue
                     // While the user drags, the slider value is left alone and the labels follow
                     // the thumb instead of the player, so playback updates do not pull the thumb
                     // back.
-                    if (bIsDraging)
+                    if (bIsDragging)
                     {
                         string time = ConvertPlayTimeToString(_WMPProgress.Value);
                         _WMPPlayTime.Content = time;
@@ -455,8 +455,8 @@ namespace Welrano.RCPlugin.Venue
             }
         }
 
-        public delegate void VolumnChanged(int newValue);
-        public event VolumnChanged Volumn_Changed;
+        public delegate void VolumeChanged(int newValue);
+        public event VolumeChanged Volume_Changed;
         private void VolumeSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             // Only user moves are reported. Moving the slider while muted swaps the mute buttons
@@ -469,8 +469,8 @@ namespace Welrano.RCPlugin.Venue
                     _WMPMute.Visibility = Visibility.Hidden;
                     _WMPMuteOff.Visibility = Visibility.Visible;
                 }
-                if (Volumn_Changed != null)
-                    Volumn_Changed((int)e.NewValue);
+                if (Volume_Changed != null)
+                    Volume_Changed((int)e.NewValue);
             }
         }
 
@@ -551,7 +551,7 @@ namespace Welrano.RCPlugin.Venue
         private void _WMPProgress_DragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
         {
             // Seeking is ignored unless the host allows position changes. In that case the
-            // bIsDraging flag set elsewhere is not cleared here.
+            // bIsDragging flag set elsewhere is not cleared here.
             if (!changePositionAllowed)
             {
                 return;
@@ -564,7 +564,7 @@ namespace Welrano.RCPlugin.Venue
             }
             currentPosition = _WMPProgress.Value;
             _WMPPlayTime.Content = ConvertPlayTimeToString(_WMPProgress.Value);
-            bIsDraging = false;
+            bIsDragging = false;
         }
 
         private void _WMPProgress_DragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
@@ -574,7 +574,7 @@ namespace Welrano.RCPlugin.Venue
                 return;
             }
 
-            bIsDraging = true;
+            bIsDragging = true;
         }
 
         private void _WMPProgress_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
@@ -600,7 +600,7 @@ namespace Welrano.RCPlugin.Venue
 
             // Set for the duration of the update and cleared at the end, so nothing outside this
             // method sees it as a drag.
-            bIsDraging = true;
+            bIsDragging = true;
             if (VideoProgress_Changed != null)
             {
                 VideoProgress_Changed(_WMPProgress.Value); //Notice the parent change
@@ -608,7 +608,7 @@ namespace Welrano.RCPlugin.Venue
             currentPosition = _WMPProgress.Value;
             _WMPPlayTime.Content = ConvertPlayTimeToString(_WMPProgress.Value);
             _WMPPlayTotalTime.Content = "-" + ConvertPlayTimeToString(currentDuration - _WMPProgress.Value);
-            bIsDraging = false;
+            bIsDragging = false;
         }
 
         #endregion

@@ -17,9 +17,7 @@ using SettingsAndPrefs;
 using AlneVik;
 using hp.PSG.UI.Controls;
 using ValletraCentralFx.Framework;
-using System.ComponentModel;
 using System.Diagnostics;
-using System.Windows;
 using UTrace = Framework.UTrace;
 
 
@@ -772,7 +770,7 @@ namespace Welrano.RCPlugin.Venue
             if (sender != null && sender.ToString().Equals("COMMANDLINE"))
             {
                 ValletraCentralFx.Framework.PlayCommandArgs args = ((ExecutedRoutedEventArgs)e).Parameter as ValletraCentralFx.Framework.PlayCommandArgs;
-                fullscreen = (args.PlayMode == 1) ? true : false;
+                fullscreen = (args.PlayMode == 1);
             }
             else
             {
@@ -1342,7 +1340,7 @@ namespace Welrano.RCPlugin.Venue
                 {
                     double tempValue = (double)value / (double)(Carousel.Count - 1);
                     sliderValue = tempValue;
-                    WidthSlider.LargeChange = (double)6 / (double)(Carousel.Count);
+                    WidthSlider.LargeChange = 6.0 / Carousel.Count;
                 }
             }
 

@@ -56,7 +56,7 @@ namespace Welrano.RCPlugin.Venue
             get { return this.currentStatus; }
         }
 
-        public double VolumnValue
+        public double VolumeValue
         {
             set
             {
@@ -119,7 +119,7 @@ namespace Welrano.RCPlugin.Venue
 
         private Boolean bSelfChange = false;
 
-        private Boolean bIsDraging = false;     // If in dragging mode
+        private Boolean bIsDragging = false;     // If in dragging mode
 
         private Boolean bPlayed = false;    //  If ever had something played
 
@@ -163,7 +163,7 @@ namespace Welrano.RCPlugin.Venue
 
         void _ABRepeatControl_DragStarted(double newValue)
         {
-            this.bIsDraging = true;
+            this.bIsDragging = true;
         }
 
         void _ABRepeatControl_ABRepeatDragging(double newValue)
@@ -173,7 +173,7 @@ namespace Welrano.RCPlugin.Venue
 
         void _ABRepeatControl_DragOver(ButtonID id, double newValue)
         {
-            this.bIsDraging = false;
+            this.bIsDragging = false;
             ButtonID bid = id;            
         }
 
@@ -195,7 +195,7 @@ namespace Welrano.RCPlugin.Venue
                     // While the user drags the thumb, the thumb value wins over the player
                     // position so the bar does not jump back under the finger; only the labels
                     // follow the thumb.
-                    if (this.bIsDraging)
+                    if (this.bIsDragging)
                     {
                         string currentTime = this.ConvertPlayTimeToString(this._WMPProgress.Value);
                         this._WMPPlayTime.Content = currentTime;
@@ -383,7 +383,7 @@ namespace Welrano.RCPlugin.Venue
 
         /// <summary>
         /// bSelfChange is raised around the slider write so VolumeSlider_ValueChanged does not
-        /// report this programmatic change back through Volumn_Changed.
+        /// report this programmatic change back through Volume_Changed.
         /// </summary>
         private void OnVolumeChanged()
         {
@@ -420,9 +420,9 @@ namespace Welrano.RCPlugin.Venue
 
         public delegate void ButtonClicked(string btnName);
         public delegate void ChangeVideoProgress(double value);
-        public delegate void VolumnChanged(int newValue);
+        public delegate void VolumeChanged(int newValue);
 
-        public event VolumnChanged Volumn_Changed;
+        public event VolumeChanged Volume_Changed;
 
         /// <summary>
         /// Only user moves reach here with bSelfChange false; they show the unmuted button and
@@ -438,9 +438,9 @@ namespace Welrano.RCPlugin.Venue
                     this._WMPMuteOff.Visibility = Visibility.Visible;
                 }
 
-                if (this.Volumn_Changed != null)
+                if (this.Volume_Changed != null)
                 {
-                    this.Volumn_Changed((int)e.NewValue);
+                    this.Volume_Changed((int)e.NewValue);
                 }
             }
         }
@@ -519,7 +519,7 @@ namespace Welrano.RCPlugin.Venue
 
             this.currentPosition = this._WMPProgress.Value;
             this._WMPPlayTime.Content = this.ConvertPlayTimeToString(this._WMPProgress.Value);
-            this.bIsDraging = false;
+            this.bIsDragging = false;
         }
 
         private void _WMPProgress_DragStarted(object sender, DragStartedEventArgs e)
@@ -529,7 +529,7 @@ namespace Welrano.RCPlugin.Venue
                 return;
             }
 
-            this.bIsDraging = true;
+            this.bIsDragging = true;
         }
 
         /// <summary>
@@ -557,7 +557,7 @@ namespace Welrano.RCPlugin.Venue
 
             // The drag flag is set and cleared within this handler, so it stays false once the
             // handler returns.
-            bIsDraging = true;
+            bIsDragging = true;
             if (this.VideoProgress_Changed != null)
             {
                 this.VideoProgress_Changed(this._WMPProgress.Value);
@@ -566,7 +566,7 @@ namespace Welrano.RCPlugin.Venue
             this.currentPosition = this._WMPProgress.Value;
             this._WMPPlayTime.Content = this.ConvertPlayTimeToString(this._WMPProgress.Value);
             this._WMPPlayTotalTime.Content = "-" + this.ConvertPlayTimeToString(this.currentDuration-this._WMPProgress.Value);
-            this.bIsDraging = false;
+            this.bIsDragging = false;
         }
     }
 }

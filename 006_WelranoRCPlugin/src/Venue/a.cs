@@ -1,9 +1,0 @@
-using System.Windows;
-using System.Windows.Controls;
-
-using Framework;
-using UTrace = Framework.UTrace;
-
-namespace Welrano.RCPlugin.Venue
-{
-}
