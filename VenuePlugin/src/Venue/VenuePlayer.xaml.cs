@@ -181,7 +181,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private void _playerControl_VideoProgress_Changed(double value) {
-            rxPlayerCtrl.rxPlayer.CurrentPostion = value;
+            rxPlayerCtrl.rxPlayer.CurrentPosition = value;
         }
 
         private void _trailerPlayerControl_Btn_Clicked(string btnName) {
@@ -254,7 +254,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         private void _ABRepeatControl_ABRepeatClickTo(double newValue) {
-            rxPlayerCtrl.rxPlayer.CurrentPostion = newValue;
+            rxPlayerCtrl.rxPlayer.CurrentPosition = newValue;
             _WMPProgress.Value = newValue;
         }
 
@@ -270,7 +270,7 @@ namespace Welrano.RCPlugin.Venue
             bIsDragging = false;
             switch (id) {
                 case ButtonID.Current:
-                    rxPlayerCtrl.rxPlayer.CurrentPostion = newValue;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition = newValue;
                     break;
             }
         }
@@ -280,7 +280,7 @@ namespace Welrano.RCPlugin.Venue
         /// last real position for the resume save.
         /// </summary>
         void GetLastPosition_Tick(object sender, EventArgs e) {
-            double pos = rxPlayerCtrl.rxPlayer.CurrentPostion;
+            double pos = rxPlayerCtrl.rxPlayer.CurrentPosition;
             if (pos > 0) {
                 lastPosition = pos;
             }
@@ -293,7 +293,7 @@ namespace Welrano.RCPlugin.Venue
         /// matching the movie type.
         /// </summary>
         private void updateControls() {
-            double currentPosition = rxPlayerCtrl.rxPlayer.CurrentPostion;
+            double currentPosition = rxPlayerCtrl.rxPlayer.CurrentPosition;
             double currentDuration = rxPlayerCtrl.rxPlayer.CurrentDuration;
             bool allowedChangePosition = rxPlayerCtrl.rxPlayer.ChangePositionAllowed;
 
@@ -397,7 +397,7 @@ namespace Welrano.RCPlugin.Venue
                 PlayerControllerWindow.CurrentMovieType = currentMovieType;
                 PlayerControllerWindow.CurrentMovieTitleName = currentMovieTitleName;
                 PlayerControllerWindow.CurrentDuration = rxPlayerCtrl.rxPlayer.CurrentDuration;
-                PlayerControllerWindow.CurrentPosition = rxPlayerCtrl.rxPlayer.CurrentPostion;
+                PlayerControllerWindow.CurrentPosition = rxPlayerCtrl.rxPlayer.CurrentPosition;
                 PlayerControllerWindow.ChangePositionAllowed = rxPlayerCtrl.rxPlayer.ChangePositionAllowed;
                 PlayerControllerWindow.InitControl();
 
@@ -423,7 +423,7 @@ namespace Welrano.RCPlugin.Venue
         }
 
         void PlayerControllerWindow_Position_Changed(double pos) {
-            rxPlayerCtrl.rxPlayer.CurrentPostion = pos;
+            rxPlayerCtrl.rxPlayer.CurrentPosition = pos;
         }
 
         /// <summary>
@@ -511,7 +511,7 @@ namespace Welrano.RCPlugin.Venue
                     // This happens only the first time after power management is created. A pause
                     // from suspend also seeks back to the last position sampled by the timer.
                     if (bSuspendWhenPlaying) {
-                        rxPlayerCtrl.rxPlayer.CurrentPostion = lastPosition;
+                        rxPlayerCtrl.rxPlayer.CurrentPosition = lastPosition;
                         updateControlState(eWMP_PlayState.wmppsPaused);
                         bSuspendWhenPlaying = false;
                     }
@@ -546,11 +546,11 @@ namespace Welrano.RCPlugin.Venue
                     rxPlayerCtrl.rxPlayer.play();
                     // Here Prev steps back 15 s and Next jumps 600 s (10 min). The bar's own click
                     // handler uses 10 minutes for both directions.
-                    rxPlayerCtrl.rxPlayer.CurrentPostion -= 15;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition -= 15;
                     break;
                 case "_WMPNext":
                     rxPlayerCtrl.rxPlayer.play();
-                    rxPlayerCtrl.rxPlayer.CurrentPostion += 600;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition += 600;
                     break;
                 case "_WMPLoop":
                     break;
@@ -608,7 +608,7 @@ namespace Welrano.RCPlugin.Venue
                 if (origState == eWMP_PlayState.wmppsScanForward ||
                     origState == eWMP_PlayState.wmppsScanReverse)
                 {
-                    rxPlayerCtrl.rxPlayer.CurrentPostion = lastPosition;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition = lastPosition;
                 }
             }
             else if (currentStatus == eWMP_PlayState.wmppsTransitioning ||
@@ -891,7 +891,7 @@ namespace Welrano.RCPlugin.Venue
             else if (currentMovieType == MovieType.Premium && cmd.Name == "Reverse") {
                 if (rxPlayerCtrl.rxPlayer.ChangePositionAllowed) {
                     rxPlayerCtrl.rxPlayer.play();
-                    rxPlayerCtrl.rxPlayer.CurrentPostion -= 15;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition -= 15;
                 }
             }
             //开进
@@ -1393,10 +1393,10 @@ namespace Welrano.RCPlugin.Venue
                 // starts at 0. Trailers pass a null guid, so they never query a saved position and
                 // always start at 0 here.
                 if (Preferences.CurrentPreferences.ResumePlaybackMode == EnumResumePlaybackMode.AlwaysResume) {
-                    rxPlayerCtrl.rxPlayer.CurrentPostion = lastLendPosition;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition = lastLendPosition;
                 }
                 else {
-                    rxPlayerCtrl.rxPlayer.CurrentPostion = 0;
+                    rxPlayerCtrl.rxPlayer.CurrentPosition = 0;
                 }
 
                 currentMovieTitleName = name;
@@ -1816,11 +1816,11 @@ namespace Welrano.RCPlugin.Venue
             }
             else if (btn.Name == "_WMPPrev") {
                 rxPlayerCtrl.rxPlayer.play();
-                rxPlayerCtrl.rxPlayer.CurrentPostion -= 10*60;
+                rxPlayerCtrl.rxPlayer.CurrentPosition -= 10*60;
             }
             else if (btn.Name == "_WMPNext") {
                 rxPlayerCtrl.rxPlayer.play();
-                rxPlayerCtrl.rxPlayer.CurrentPostion += 10 * 60;
+                rxPlayerCtrl.rxPlayer.CurrentPosition += 10 * 60;
             }
             else if (btn.Name == "_WMPLoop") {
 
@@ -1896,11 +1896,11 @@ namespace Welrano.RCPlugin.Venue
         private void WMPPlayTime_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             bShowElapsedTime = !bShowElapsedTime;
             if (bShowElapsedTime) {
-                _WMPPlayTime.Content = ConvertPlayTimeToString(rxPlayerCtrl.rxPlayer.CurrentPostion);
+                _WMPPlayTime.Content = ConvertPlayTimeToString(rxPlayerCtrl.rxPlayer.CurrentPosition);
                 _WMPPlayTime.ToolTip = FindResource("PlayToolBar.tooltipTimeElapsed");
             }
             else {
-                _WMPPlayTime.Content = ConvertPlayTimeToString(rxPlayerCtrl.rxPlayer.CurrentDuration - rxPlayerCtrl.rxPlayer.CurrentPostion);
+                _WMPPlayTime.Content = ConvertPlayTimeToString(rxPlayerCtrl.rxPlayer.CurrentDuration - rxPlayerCtrl.rxPlayer.CurrentPosition);
                 _WMPPlayTime.ToolTip = FindResource("PlayToolBar.tooltipTimeRemaining");
             }
         }

@@ -46,16 +46,16 @@ namespace Welrano.RCPlugin.WMP
         void                    setVolume(int value);
         void                    open(string strUrl);
         /// <summary>
-        /// Position and duration are doubles in the player's time units, so CurrentPostion is
+        /// Position and duration are doubles in the player's time units, so CurrentPosition is
         /// compared against CurrentDuration.
         /// </summary>
-        double                  CurrentPostion { get; set; }
+        double                  CurrentPosition { get; set; }
         double                  CurrentDuration { get; }
         string SourceURL { get; }
         Boolean LoopMode { get; set; }
 
         /// <summary>
-        /// Callers should check this before setting CurrentPostion.
+        /// Callers should check this before setting CurrentPosition.
         /// </summary>
         Boolean ChangePositionAllowed{ get; }
 

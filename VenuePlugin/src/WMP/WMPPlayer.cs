@@ -264,7 +264,7 @@ namespace Welrano.RCPlugin.WMP
                 return _player.currentMedia.duration; 
             }
         }
-        public double CurrentPostion
+        public double CurrentPosition
         {
             get { return _player.Ctlcontrols.currentPosition; }
             set { _player.Ctlcontrols.currentPosition = value; }
@@ -283,7 +283,7 @@ namespace Welrano.RCPlugin.WMP
 
         public bool ChangePositionAllowed
         {
-            // Callers should check this before setting CurrentPostion, since some media cannot
+            // Callers should check this before setting CurrentPosition, since some media cannot
             // seek.
             get { return _player.Ctlcontrols.get_isAvailable("currentPosition"); }
         }
