@@ -110,7 +110,7 @@ namespace RcApp
 
         public event ProviderEvent NotifyDownloadAndBurn;
 
-        public delegate void ProviderEvent(string provideID, string movieId);
+        public delegate void ProviderEvent(string providerID, string movieId);
 
         /// <summary>
         /// Unicode, sequential layout with a fixed 40 character movie ID, matching the block that
