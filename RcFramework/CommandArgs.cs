@@ -80,7 +80,7 @@ namespace ValletraCentralFx.Framework
     /// <summary>
     /// The titles recommended with a title; the store fills Recommendations.
     /// </summary>
-    public class QueryRecommandArgs
+    public class QueryRecommendArgs
     {
         public int HostMovieId { get; set; }
 

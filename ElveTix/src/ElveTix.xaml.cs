@@ -344,7 +344,7 @@ namespace Welrano.RCPlugin.Venue
 
         private void cmdQueryRecommend_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            QueryRecommandArgs args = e.Parameter as QueryRecommandArgs;
+            QueryRecommendArgs args = e.Parameter as QueryRecommendArgs;
             //Since 5.2.0, the method to get recommendations caused long delay. To resolve this issue, we moved the recommendation retrieval to a separate thread
             ThreadStart recommendationThreadStart = new ThreadStart(delegate()
             {

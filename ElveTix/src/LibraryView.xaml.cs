@@ -213,7 +213,7 @@ namespace Welrano.RCPlugin.Venue
         }
         #endregion
 
-        #region contructor
+        #region constructor
 
         /// <summary>
         /// Constructor

@@ -96,7 +96,7 @@ namespace Welrano.RCPlugin.Venue
             Application.Current.Properties["ShowTaskUIOnSelected"] = false;
             Welrano.PluginFramework.TaskUI taskUI = Welrano.PluginFramework.PluginMgr.Current.SelectTask(task);
 
-            QueryRecommandArgs args = new QueryRecommandArgs();
+            QueryRecommendArgs args = new QueryRecommendArgs();
             args.HostMovieId = TargetVideo.TitleID;
             // The bound collection is handed over so results appear in the suggestion row as the
             // store fills it.
