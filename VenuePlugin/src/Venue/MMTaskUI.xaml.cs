@@ -1338,8 +1338,7 @@ namespace Welrano.RCPlugin.Venue
                 }
                 else
                 {
-                    double tempValue = (double)value / (double)(Carousel.Count - 1);
-                    sliderValue = tempValue;
+                    sliderValue = (double)value / (Carousel.Count - 1);
                     WidthSlider.LargeChange = 6.0 / Carousel.Count;
                 }
             }

@@ -38,8 +38,7 @@ namespace Welrano.RCPlugin.Venue
             string format = "<Hyperlink NavigateUri='{0}'>{1}</Hyperlink>";
             linkDescript = HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(linkDescript));
             url = HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(url));
-            string temp= string.Format(format, url, linkDescript);
-            return temp;
+            return string.Format(format, url, linkDescript);
         }
 
         public static string WrapInlines(string str)
