@@ -529,7 +529,7 @@ namespace Valletra.Venue
 
         public void StopRefreshVideoList()
         {
-            TraceOut.Info("{0}: StopRefreshVideoList", new object[] { DateTime.Now.ToString("mm:ss.fff") });
+            TraceOut.Info("{0}: StopRefreshVideoList", DateTime.Now.ToString("mm:ss.fff"));
             if (_refreshVideoListThread != null && _refreshVideoListThread.IsAlive)
             {
                 _refreshVideoListThread.Abort();
